@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Mud.Client;
 using MellaZo;
 using UnityEngine.Events;
-using Mud.SaveDataPacket;
+using SaveDataPacket;
 using Assets.Scripts.ConfigCenter_Singleton_.Config;
 using MellaZo.Pack;
 using DG.Tweening;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Mud.Client;
 using MellaZo;
-using Mud.SaveDataPacket;
+using SaveDataPacket;
 
 public class AuctionPanel : BaseGmManage
 {
