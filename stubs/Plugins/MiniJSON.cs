@@ -1,0 +1,67 @@
+/*
+ * Stand-in for the MiniJSON add-on: Json.Deserialize hands on to System.Text.Json and returns
+ * objects as Dictionary<string, object>, arrays as List<object>, integers as long, other numbers as
+ * double, and strings, bools and null as they are. Text that doesn't parse gives null.
+ */
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+    public static class Json
+    {
+        public static object Deserialize(string json)
+        {
+            if (json == null)
+            {
+                return null;
+            }
+            try
+            {
+                using (JsonDocument document = JsonDocument.Parse(json))
+                {
+                    return Convert(document.RootElement);
+                }
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
+
+        private static object Convert(JsonElement element)
+        {
+            switch (element.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    Dictionary<string, object> dictionary = new Dictionary<string, object>();
+                    foreach (JsonProperty property in element.EnumerateObject())
+                    {
+                        dictionary[property.Name] = Convert(property.Value);
+                    }
+                    return dictionary;
+                case JsonValueKind.Array:
+                    List<object> list = new List<object>();
+                    foreach (JsonElement item in element.EnumerateArray())
+                    {
+                        list.Add(Convert(item));
+                    }
+                    return list;
+                case JsonValueKind.String:
+                    return element.GetString();
+                case JsonValueKind.Number:
+                    if (element.TryGetInt64(out long integer))
+                    {
+                        return integer;
+                    }
+                    return element.GetDouble();
+                case JsonValueKind.True:
+                    return true;
+                case JsonValueKind.False:
+                    return false;
+                default:
+                    return null;
+            }
+        }
+    }
+}
