@@ -2,7 +2,6 @@ using UnityEngine;
 using MellaZo;
 using SaveDataPacket;
 using System.Collections.Generic;
-using MellaZo.OpenXml;
 using UnityEngine.UI;
 
 public class AchievePanel : BaseGmManage {

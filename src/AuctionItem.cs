@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Mud.Client;
 using MellaZo;
 using UnityEngine.Events;
 using SaveDataPacket;
-using Assets.Scripts.ConfigCenter_Singleton_.Config;
-using MellaZo.Pack;
 using DG.Tweening;
 
 public class AuctionItem : BaseGmManage

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MellaZo;
-using MellaZo.OpenXml;
 using UnityEngine.Events;
 #pragma warning disable
 

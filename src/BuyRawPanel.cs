@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MellaZo;
 using System.Collections.Generic;
-using MellaZo.OpenXml;
 using UnityEngine.Events;
 
 public class BuyRawPanel : PopupUIbase {

@@ -366,7 +366,7 @@ public class HospitalManage
         {
             
         }
-        var view = ObjectManage.GM.GetObject<HintPanel>().ShowHint("游戏结束", "很遗憾，父亲因病去世", new string[] { "确定" }, new UnityAction[]
+        ObjectManage.GM.GetObject<HintPanel>().ShowHint("游戏结束", "很遗憾，父亲因病去世", new string[] { "确定" }, new UnityAction[]
         {
             ()=>
             {
@@ -716,7 +716,7 @@ public class HospitalManage
         if (skillItem[id].Money >= play.GetAllUseMoney())
         {
        
-            var hintContent = ObjectManage.GM.GetObject<HintPanel>().ShowHint("提示", "个人资金不足，可从公司资金中转出到个人资金", new string[] { "确定" },new UnityAction[]
+            ObjectManage.GM.GetObject<HintPanel>().ShowHint("提示", "个人资金不足，可从公司资金中转出到个人资金", new string[] { "确定" },new UnityAction[]
             {
                 ()=>
                 {
@@ -727,7 +727,7 @@ public class HospitalManage
         }
         else if ((skillItem[id].Lv + 1) / 5 * hospital_mili > play.GetCharm())
         {
-            var hintContent = ObjectManage.GM.GetObject<HintPanel>().ShowHint("提示", "魅力值未达到要求", new string[] { "确定" },new UnityAction[]
+            ObjectManage.GM.GetObject<HintPanel>().ShowHint("提示", "魅力值未达到要求", new string[] { "确定" },new UnityAction[]
             {
                 ()=>
                 {

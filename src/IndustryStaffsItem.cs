@@ -3,11 +3,7 @@ using UnityEngine.UI;
 using MellaZo;
 using UnityEngine.Events;
 using System;
-using Mud.SaveDataPacket;
 using DG.Tweening;
-using Assets.Scripts.ConfigCenter_Singleton_.Config;
-using MellaZo.Pack;
-using Mud.Client;
 public class IndustryStaffsItem : BaseGmManage
 {
     public int speed=10;

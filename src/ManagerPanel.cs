@@ -74,7 +74,7 @@ public class ManagerPanel : PopupUIbase
             item.InitShowView(GameCenter.Single.LoadHeadIcon(ic),na, po, li,
             () =>
                 {
-                    play.managers.OfficeManager(temp);
+                    play.managers.OfficeManager(temp, com);
                     InitShowView();
                 } );
         }

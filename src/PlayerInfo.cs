@@ -1,5 +1,4 @@
 using Google.Protobuf.Collections;
-using MudEnum;
 using MellaZo;
 using SaveDataPacket;
 using System;
