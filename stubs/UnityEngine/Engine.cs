@@ -47,6 +47,7 @@ namespace UnityEngine
             sceneBuilders.Clear();
             pendingScene = null;
             frameCount = 0;
+            Time.time = 0;
             quit = false;
             Input.keysDown.Clear();
             Input.keysNext.Clear();

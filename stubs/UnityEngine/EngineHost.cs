@@ -1,8 +1,8 @@
 /*
  * Stand-in for the Unity engine: the host's side, which Unity itself would be. The program that
  * starts the game registers a builder for each scene, loads the first one and hands the typed
- * commands to Run: "show" prints every active object, "click PATH" clicks one, "key NAME" presses
- * a key for the next frame, "wait SECONDS" runs that much game time, "focus on|off" gives or takes
+ * commands to Run: "show" prints every active object (the second and later active siblings of one
+ * name as NAME#2, NAME#3...), "click PATH" clicks one, "key NAME" presses a key for the next frame, "wait SECONDS" runs that much game time, "focus on|off" gives or takes
  * the application's focus, and "quit" (or the end of input) quits. Each command runs at least one
  * frame after it; a mistake in one is printed and the loop goes on.
  */
@@ -113,20 +113,40 @@ namespace UnityEngine
         public static string Show()
         {
             StringBuilder text = new StringBuilder();
-            foreach (GameObject root in Engine.roots.ToArray())
+            foreach ((GameObject root, string name) in Named(Engine.roots))
             {
-                Show(root, 0, text);
+                Show(root, name, 0, text);
             }
             return text.ToString();
         }
 
-        private static void Show(GameObject go, int depth, StringBuilder text)
+        /// <summary>The active objects of a sibling list, with the names show and click use.</summary>
+        private static List<(GameObject, string)> Named(IEnumerable<GameObject> siblings)
         {
-            if (!go.activeInHierarchy)
+            List<(GameObject, string)> named = new List<(GameObject, string)>();
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (GameObject go in new List<GameObject>(siblings))
             {
-                return;
+                if (go.activeInHierarchy)
+                {
+                    seen[go.name] = seen.TryGetValue(go.name, out int n) ? n + 1 : 1;
+                    named.Add((go, seen[go.name] == 1 ? go.name : go.name + "#" + seen[go.name]));
+                }
             }
-            text.Append(' ', depth * 2).Append(go.name);
+            return named;
+        }
+
+        private static IEnumerable<GameObject> Children(GameObject go)
+        {
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                yield return child.m_GameObject;
+            }
+        }
+
+        private static void Show(GameObject go, string name, int depth, StringBuilder text)
+        {
+            text.Append(' ', depth * 2).Append(name);
             foreach (Component c in go.m_Components)
             {
                 switch (c)
@@ -149,9 +169,9 @@ namespace UnityEngine
                 }
             }
             text.Append('\n');
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            foreach ((GameObject child, string childName) in Named(Children(go)))
             {
-                Show(child.m_GameObject, depth + 1, text);
+                Show(child, childName, depth + 1, text);
             }
         }
 
@@ -166,9 +186,9 @@ namespace UnityEngine
             string[] wanted = path.Split('/');
             List<GameObject> found = new List<GameObject>();
             List<string> paths = new List<string>();
-            foreach (GameObject root in Engine.roots.ToArray())
+            foreach ((GameObject root, string name) in Named(Engine.roots))
             {
-                Match(root, new List<string>(), wanted, found, paths);
+                Match(root, name, new List<string>(), wanted, found, paths);
             }
             if (found.Count == 1)
             {
@@ -178,13 +198,9 @@ namespace UnityEngine
             return null;
         }
 
-        private static void Match(GameObject go, List<string> names, string[] wanted, List<GameObject> found, List<string> paths)
+        private static void Match(GameObject go, string name, List<string> names, string[] wanted, List<GameObject> found, List<string> paths)
         {
-            if (!go.activeInHierarchy)
-            {
-                return;
-            }
-            names.Add(go.name);
+            names.Add(name);
             bool ends = names.Count >= wanted.Length;
             for (int i = 1; ends && i <= wanted.Length; i++)
             {
@@ -195,9 +211,9 @@ namespace UnityEngine
                 found.Add(go);
                 paths.Add(string.Join("/", names));
             }
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            foreach ((GameObject child, string childName) in Named(Children(go)))
             {
-                Match(child.m_GameObject, names, wanted, found, paths);
+                Match(child, childName, names, wanted, found, paths);
             }
             names.RemoveAt(names.Count - 1);
         }

@@ -410,8 +410,9 @@ namespace UnityEngine
     /// <summary>
     /// A prefab made on first use. Its view file, Resources/PATH.view where one ships, lists what use
     /// can't reveal: one object a line, indented two spaces a level, "Name" or "Name : Comp Comp"
-    /// (a listed object holds just those components), and "Type.field = value" lines that set a
-    /// field of the enclosing object's component: "[n]" for n blank assets, else a path from it.
+    /// (a listed object holds just those components), either ending in "[inactive]" for an object
+    /// saved inactive, and "Type.field = value" lines that set a field of the enclosing object's
+    /// component: "[n]" for n blank assets, else a path from it.
     /// </summary>
     internal static class ViewFile
     {
@@ -447,7 +448,8 @@ namespace UnityEngine
                     fields.Add((stack[depth - 1], line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim()));
                     continue;
                 }
-                string[] parts = line.Split(':');
+                bool inactive = line.EndsWith("[inactive]");
+                string[] parts = line.Substring(0, line.Length - (inactive ? "[inactive]".Length : 0)).Split(':');
                 GameObject go;
                 if (depth == 0)
                 {
@@ -457,6 +459,7 @@ namespace UnityEngine
                 {
                     go = Engine.CreateChild(stack[depth - 1].m_Transform, parts[0].Trim()).gameObject;
                 }
+                go.m_ActiveSelf = !inactive;
                 if (parts.Length > 1)
                 {
                     go.m_AutoComponents = false;
