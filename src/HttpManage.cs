@@ -14,6 +14,8 @@ public class HttpManage : BaseGmManage
     
     public enum AddressEnum
     {
+        [Description("http://127.0.0.1")]
+        loopback = 0,
         [Description("http://192.168.100.151")]
         local = 1,
         [Description("http://203.0.113.10")]
@@ -233,6 +235,16 @@ public class HttpManage : BaseGmManage
         value.Add("id",1);
         string content = System.Uri.EscapeDataString(JsonMapper.ToJson(value));
         yield return 0;
+        WWW www = new WWW(httpAddress + HttpCMD, Encoding.UTF8.GetBytes(content));
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.LogError(method + ": " + www.error);
+        }
+        else if (CallBack != null)
+        {
+            CallBack(Json.Deserialize(www.text) as Dictionary<string, object>);
+        }
     }
     
     private void OnDestroy()
