@@ -99,7 +99,7 @@ public class UnLockManage
     public void ShowHintPanel(string id)
     {
         string name = string.Empty;
-        var time = Unit.StartTime.AddDays(play.unLockManage.GetUnLockDay(id, out name) + 1);
+        var time = Unit.StartTime.AddDays(play.unLockManage.GetUnLockDay(id, out name) - 1);
         ObjectManage.GM.GetObject<HintPanel>().ShowHint("系统提示", name + "--将于" + time.ToCnString() + "开放", new string[] { "确定" }, new UnityAction[] {
             ()=>{
             ObjectManage.GM.GetObject<HintPanel>().HideView();
