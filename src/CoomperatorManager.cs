@@ -37,6 +37,8 @@ public class CoomperatorManager
         data = new CoomperatorData();
         this.play = play;
         Init();
+        //用户初始化游戏的时候这里开始会不显示
+        RandomUnCoomperation();
     }
     /// <summary>
     /// 已经存档的刷新记录
@@ -98,8 +100,6 @@ public class CoomperatorManager
         rangeMax = MyConvert.StringToInt(range[1]);
         needRodamCom = new Dictionary<string, List<string>>();
         SetLastCom();
-        //用户初始化游戏的时候这里开始会不显示
-        RandomUnCoomperation();
     }
     /// <summary>
     /// 设置最后刷新的合作对象的公司表
