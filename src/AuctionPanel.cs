@@ -36,7 +36,7 @@ public class AuctionPanel : BaseGmManage
             InitCollect();
             return;
         }
-        if (play.GameTime().Day >= 10 && play.GameTime().Day < 15 || play.GameTime().Day >= 25)
+        if (play.GameTime().Day > 10 && play.GameTime().Day < 15 || play.GameTime().Day > 25)
         {
             btnStart.transform.GetChild(0).GetComponent<Text>().text = "拍卖准备中";
             btnStart.interactable = false;
