@@ -220,6 +220,10 @@ public class InvestRuleTests
         Assert.Contains("1月15日:[拍卖]新的一期拍卖会开始了", InvestTests.News(player));
         Assert.All(player.auction.Data.Items, l => Assert.Equal((int)AuctionitemData.Type.Prepare, l.State));
         Assert.Contains("Text \"开始拍卖\"", TestGame.Show());
+        InvestTests.Until(player, 25);
+        Assert.Contains("Text \"开始拍卖\"", TestGame.Show());
+        InvestTests.Until(player, 26);
+        Assert.Contains("Text \"拍卖准备中\"", TestGame.Show());
     }
 
     [Fact]
