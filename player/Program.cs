@@ -32,7 +32,8 @@ public static class Scenes
 
     /// <summary>
     /// The root canvas carries GameCenter, InitScene with AssetsLoadScript, and HttpManage; the
-    /// tutorial overlay is stretched over it. Inspector values are set before the scene wakes.
+    /// tutorial overlay, on a nested canvas sorted on top, is stretched over it. Inspector values
+    /// are set before the scene wakes.
     /// </summary>
     private static void BuildInit()
     {
@@ -54,6 +55,10 @@ public static class Scenes
         guide.transform.SetParent(canvas.transform, false);
         ((RectTransform)guide.transform).sizeDelta = rect.sizeDelta;
         guide.AddComponent<Image>();
+        // Its own canvas sorts it over the panels that GameCenter loads later.
+        Canvas overlay = guide.AddComponent<Canvas>();
+        overlay.overrideSorting = true;
+        overlay.sortingOrder = 1;
         guide.AddComponent<Guide>();
 
         canvas.SetActive(true);

@@ -137,7 +137,6 @@ public class Guide : BaseGmManage, IPointerClickHandler, IPointerDownHandler, IP
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
-        PassEvent(eventData, ExecuteEvents.submitHandler);
         PassEvent(eventData, ExecuteEvents.pointerClickHandler);
         if (isPass)
         {
@@ -147,11 +146,12 @@ public class Guide : BaseGmManage, IPointerClickHandler, IPointerDownHandler, IP
         else
         {
             clickNum++;
-            // After ten clicks that miss, the overlay hides without calling PlayGame.
+            // After ten clicks that miss, the overlay hides and play resumes.
             if (clickNum == 10)
             {
                 clickNum = 0;
                 gameObject.SetActive(false);
+                GameCenter.Single.PlayGame();
             }
         }
 

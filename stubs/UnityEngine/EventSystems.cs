@@ -1,12 +1,13 @@
 /*
  * Stand-in for the Unity engine: UnityEngine.EventSystems. A click (EngineHost's "click PATH")
  * raycasts as Unity does: under the pointer of object X are X, its ancestors, and any active
- * graphic drawn later whose rect covers the whole canvas (an open popup's mask, the tutorial
- * overlay). The topmost gets pointer down, up and click, each going to the nearest object, from it
+ * graphic drawn later (a nested canvas that overrides sorting draws by its sortingOrder) whose rect
+ * covers the whole canvas (an open popup's mask, the tutorial overlay). The topmost gets pointer down, up and click, each going to the nearest object, from it
  * up through its ancestors, that handles it.
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -97,6 +98,7 @@ namespace UnityEngine.EventSystems
             {
                 Collect(root, drawn);
             }
+            drawn = drawn.OrderBy(SortingOrder).ToList();
             List<GameObject> hits = new List<GameObject>();
             for (int i = drawn.Count - 1; i > drawn.IndexOf(target); i--)
             {
@@ -123,6 +125,20 @@ namespace UnityEngine.EventSystems
             {
                 Collect(child.gameObject, drawn);
             }
+        }
+
+        /// <summary>The sortingOrder of the canvas go draws on: the nearest that overrides sorting, else the root's.</summary>
+        private static int SortingOrder(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null && (canvas.overrideSorting || t.parent == null))
+                {
+                    return canvas.sortingOrder;
+                }
+            }
+            return 0;
         }
 
         private static bool Covers(GameObject go)
