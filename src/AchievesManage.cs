@@ -74,13 +74,13 @@ public class AchievesManage:BaseGmManage {
         while (i.MoveNext())
         {
             var data_ = i.Current.Value;
-            string id = data_["value"];
+            string id = data_["id"];
             string type = data_["type"];
             if (AchieveData.ContainsKey(id))
             {
                 if (AchieveData[id].ThisGameISComplete)
                 {
-                    return;
+                    continue;
                 }
             }
             switch (type)
