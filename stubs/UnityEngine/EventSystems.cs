@@ -2,8 +2,9 @@
  * Stand-in for the Unity engine: UnityEngine.EventSystems. A click (EngineHost's "click PATH")
  * raycasts as Unity does: under the pointer of object X are X, its ancestors, and any active
  * graphic drawn later (a nested canvas that overrides sorting draws by its sortingOrder) whose rect
- * covers the whole canvas (an open popup's mask, the tutorial overlay). The topmost gets pointer down, up and click, each going to the nearest object, from it
- * up through its ancestors, that handles it.
+ * covers the whole canvas (an open popup's mask, the tutorial overlay). The topmost gets pointer
+ * down, up and click, each going to the nearest object, from it up through its ancestors, that
+ * handles it.
  */
 using System;
 using System.Collections.Generic;
@@ -127,7 +128,9 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        /// <summary>The sortingOrder of the canvas go draws on: the nearest that overrides sorting, else the root's.</summary>
+        /// <summary>
+        /// The sortingOrder of the canvas go draws on: the nearest that overrides sorting, else the root.
+        /// </summary>
         private static int SortingOrder(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.parent)

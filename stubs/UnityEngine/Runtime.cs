@@ -277,7 +277,7 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        /// <summary>A nested canvas that overrides sorting draws, and is hit, by its own sortingOrder.</summary>
+        /// <summary>A nested canvas that overrides sorting draws, and is hit, by its sortingOrder.</summary>
         public bool overrideSorting { get; set; }
 
         public int sortingOrder { get; set; }
