@@ -493,6 +493,7 @@ public class PlayerInfo : BaseInter
         InitPlayinfo(bankData.Data[day]);
         fixedMoney = 0;
         GameCenter.Single.homeFrame.SetYearMonthDay(time);
+        GameCenter.Single.homeFrame.SetFlowMoney(flowMoney);
         ObjectManage.GM.GetObject<AchievesManage>().ResetTimeBackTimes();
         DeleteBank();
     }
