@@ -177,11 +177,12 @@ public class SaveTests
 
         player.hospital.hosHp = 0;
         Assert.Contains("父亲因病去世", TestGame.Run("wait 20", "show"));
-        string over = TestGame.Run("click Button(Clone)", "wait 1", "show");
+        DateTime died = player.GameTime();
+        string over = TestGame.Run("click Button(Clone)", "wait 25", "show");
+        Assert.Equal(died, player.GameTime());
         Assert.Contains("很遗憾，父亲因病去世", over);
         Assert.False(File.Exists(Save("SaveFile.sav")));
         Assert.Contains("讣告：前任Z氏集团董事长辞世", TestGame.Run("click Button(Clone)", "wait 1", "show"));
-        Assert.Equal(player.GameTime().Day, TestGame.Player.GameTime().Day);
 
         TestGame.Run("click StartAnimationPanel(Clone)", "wait 1", "click StartAnimationPanel(Clone)", "wait 1",
             "click StartAnimationPanel(Clone)", "wait 1");
