@@ -412,7 +412,7 @@ namespace UnityEngine
     /// can't reveal: one object a line, indented two spaces a level, "Name" or "Name : Comp Comp"
     /// (a listed object holds just those components), either ending in "[inactive]" for an object
     /// saved inactive, and "Type.field = value" lines that set a field of the enclosing object's
-    /// component: "[n]" for n blank assets, else a path from it.
+    /// component: "[n]" for n blank assets, a value's name for an enum, else a path from it.
     /// </summary>
     internal static class ViewFile
     {
@@ -492,6 +492,10 @@ namespace UnityEngine
                     array.SetValue(Resources.Placeholder(element, owner.name + "/" + i), i);
                 }
                 return array;
+            }
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, value);
             }
             GameObject target = value == "." ? owner : owner.m_Transform.Find(value).gameObject;
             return type == typeof(GameObject) ? target : (object)target.GetComponent(type);
