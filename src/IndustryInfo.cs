@@ -466,7 +466,7 @@ public class IndustryInfo : BaseGmManage
                 count++;
             }
         }
-        btnLineAdd.gameObject.SetActive(count < 4);
+        btnLineAdd.gameObject.SetActive(count < 3);
 
         makeAndSellPanel.gameObject.SetActive(true);
         this.RefreshProductline();
