@@ -680,7 +680,7 @@ public class IndustryInfo : BaseGmManage
         }
         else if (CompeletSATPanel.IsActive())
         {
-            CompeletSATPanel.RefreshView();
+            CompeletSATPanel.RefreshView(true);
         }
         else if (MIPanel.IsActive())
         {
