@@ -287,7 +287,7 @@ public class Company
 		//所有工人离开
 		staffs.Num = 0;
 		//删除公司原料
-		string[] raw = indata[typeid]["material"].Split(':');
+		string[] raw = indata[typeid]["material"].Split(';');
 		for(int i=0;i<raw.Length;i++)
 		{
 			play.packet.ClearItem (raw[i]);
