@@ -648,16 +648,16 @@ public class ProductLine : Industry
 				{
 					float numItemN = player.packet.getNum(needitem[i].Id);
 					//比较生产数量最小值
-					if (numItemN * player.GetMakeCostAddition(productId,data.Typeid) < value)
+					if (numItemN < value * needitem[i].Num)
 					{
 						//补充每一个原料的数量，要比较公司购买物品需要的消耗
-						float cost = player.GetItemBuyPrice(needitem[i].Id,com.typeid)*(value-numItemN);
+						float cost = player.GetItemBuyPrice(needitem[i].Id,com.typeid)*(value * needitem[i].Num-numItemN);
 						if(cost > com.GetAllMoney())
 						{
 							return 0;
 						}else
 						{
-							player.packet.AddItem(needitem[i].Id,(value-numItemN));
+							player.packet.AddItem(needitem[i].Id,(value * needitem[i].Num-numItemN));
 							com.UseMoney (cost);
 						}
 					}
