@@ -26,8 +26,23 @@ public static class Scenes
     public static void Register()
     {
         EngineHost.RegisterScene("Init", BuildInit);
-        // Everything the game shows lives under the Init scene's canvas, which GameCenter keeps.
-        EngineHost.RegisterScene("Home", () => { });
+        EngineHost.RegisterScene("Home", BuildHome);
+    }
+
+    /// <summary>
+    /// The game's screens stay on the Init scene's canvas, which GameCenter keeps; Home adds the
+    /// popup canvas, drawn over it, whose PopupUIManage loads the hint window the game then uses.
+    /// </summary>
+    private static void BuildHome()
+    {
+        GameObject popup = new GameObject("Popup");
+        popup.SetActive(false);
+        RectTransform rect = (RectTransform)popup.transform;
+        rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+        rect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        popup.AddComponent<Canvas>();
+        popup.AddComponent<PopupUIManage>();
+        popup.SetActive(true);
     }
 
     /// <summary>

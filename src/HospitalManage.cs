@@ -370,6 +370,7 @@ public class HospitalManage
         {
             ()=>
             {
+                ObjectManage.GM.GetObject<HintPanel>().HideView();
                 GameCenter.Single.newPaperPanel.ShowOver();
                 
                 try

@@ -8,7 +8,11 @@ public class AchieveTests
     {
         PlayerInfo player = TutorialTests.Tutored();
         TestGame.Run("click btnStock", "wait 1", "click Button(Clone)", "wait 140");
-        TestGame.Run("click BtnOperation", "wait 60", "click BtnOperation", "wait 60", "click BtnOperation", "wait 1");
+        for (int i = 0; i < 3; i++)
+        {
+            TestGame.CloseHints();
+            TestGame.Run("click BtnOperation", i < 2 ? "wait 60" : "wait 1");
+        }
         return player;
     }
 
@@ -19,6 +23,7 @@ public class AchieveTests
         string show = TestGame.Show();
         Assert.Contains("Hand \"成就达成\"", show);
         Assert.Contains("contect \"妙手回春\"", show);
+        TestGame.CloseHints();
         TestGame.Run("click btnAchieve", "wait 1");
         show = TestGame.Show();
         Assert.Single(Regex.Matches(show, "\n +complete\n"));

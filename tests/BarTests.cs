@@ -11,6 +11,7 @@ public class BarTests
         double cash = player.flowMoney;
         int timeBack = ObjectManage.GM.GetObject<AchievesManage>().GetTimeBackTimes();
         TestGame.Run("click btnBar", "wait 1");
+        TestGame.CloseHints();
         foreach (string row in new[] { "BarItem(Clone)", "BarItem(Clone)#2", "BarItem(Clone)#3", "BarItem(Clone)#4" })
         {
             TestGame.Run("click " + row + "/Button", "wait 1");
@@ -26,7 +27,9 @@ public class BarTests
         Assert.Equal(cash + 4000, player.flowMoney);
         Assert.Equal(1, player.GetCollectNum("300"));
 
-        TestGame.Run("wait 140", "click BarItem(Clone)/Button", "wait 1");
+        TestGame.Run("wait 140");
+        TestGame.CloseHints();
+        TestGame.Run("click BarItem(Clone)/Button", "wait 1");
         Assert.Equal(cash + 4000 + 8000, player.flowMoney);
     }
 }

@@ -37,6 +37,7 @@ public class CompanyTests
         player.unLockManage.UnLockAll();
         player.AddCollect("500", 2);
         GameCenter.Single.RefeshView();
+        TestGame.CloseHints();
         return player;
     }
 
@@ -93,6 +94,7 @@ public class CompanyTests
         Assert.Equal(2, player.myPLine.productLine.Count);
         Assert.Equal(0, player.flowMoney);
         Assert.Contains("name \"服装公司\"", TestGame.Show());
+        TestGame.CloseHints();
         TestGame.Run("click ComItem(Clone)#2/Button", "wait 0.5");
         string show = TestGame.Show();
         Assert.Contains("title \"服装公司\"", show);
@@ -344,6 +346,7 @@ public class CompanyTests
         Assert.Equal(company - price, Food.money, 0);
         Assert.Equal(10 + player.buildManage.houseData[shop.Id]["room"].StringToInt(), Food.GetCanStaffs());
 
+        TestGame.CloseHints();
         TestGame.Run("click BuildPanel/Button", "wait 0.5");
         Answer(0);
         Assert.Contains("刷新成功", TestGame.Show());
@@ -378,6 +381,7 @@ public class CompanyTests
         Food.GetMoney(200000);
         BuildData shop = player.buildManage.GetBuildData().ShowID[0];
         player.buildManage.BuyBuildData(shop, "1");
+        TestGame.CloseHints();
         Food.SetStaffs(Food.GetCanStaffs() - Food.GetAllStaff());
         double company = Food.money;
         float price = player.buildManage.houseData[shop.Id]["price"].StringToInt() * 0.01f * player.buildManage.GetBuildData().TodayFee;

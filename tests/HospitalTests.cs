@@ -20,6 +20,7 @@ public class HospitalTests
         Assert.Equal(0, hospital.opTime);
 
         TestGame.Run("click Button(Clone)", "wait 140");
+        TestGame.CloseHints();
         Assert.Equal("3", hospital.State);
         TestGame.Run("click BtnMedcine", "wait 1");
         Assert.Contains("contect \"当前状态正常，无需使用\"", TestGame.Show());
@@ -97,7 +98,9 @@ public class HospitalTests
         player.UseMoney(player.flowMoney - 100);
         int down = hospital.hosDown;
 
-        TestGame.Run("wait 60", "click BtnOperation", "wait 1");
+        TestGame.Run("wait 60");
+        TestGame.CloseHints();
+        TestGame.Run("click BtnOperation", "wait 1");
 
         Assert.False(hospital.isPay);
         Assert.True(hospital.lastTotalMoney > 0);

@@ -30,6 +30,7 @@ public class InvestTests
         while (Day(player) < day)
         {
             TestGame.Run("wait 0.5");
+            TestGame.CloseHints();
         }
         return player;
     }

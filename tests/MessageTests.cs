@@ -12,12 +12,13 @@ public class MessageTests
         Assert.Contains("label \"1月5日:[商铺]新的楼盘开售了\"", show);
         // The shop listing's message is muted by default; the unlock's pops up.
         Assert.Contains("contect \"分店管理已开放\"", show);
+        TestGame.CloseHints();
         TestGame.Run("click RollLabel", "wait 1");
         show = TestGame.Show();
         Assert.Contains("Text(Clone) \"1月5日:[商铺]新的楼盘开售了\"", show);
         Assert.Contains("Text(Clone)#2 \"1月5日:[系统]分店管理已开放\"", show);
 
-        TestGame.Run("click UI_Mask#2", "wait 1");
+        TestGame.Run("click UI_Mask", "wait 1");
         Assert.DoesNotContain("MessagePanel", TestGame.Show());
     }
 
@@ -25,7 +26,9 @@ public class MessageTests
     public void AScreensToggleLetsItsMessagesPopUp()
     {
         PlayerInfo player = TutorialTests.Tutored();
-        TestGame.Run("wait 190", "click btnInvest", "wait 1", "click BtnAuction", "wait 1", "click Button(Clone)", "wait 1");
+        TestGame.Run("wait 190");
+        TestGame.CloseHints();
+        TestGame.Run("click btnInvest", "wait 1", "click BtnAuction", "wait 1", "click Button(Clone)", "wait 1");
         Assert.False(player.setting.AuctionAttion);
         TestGame.Run("click Image/Toggle", "wait 1", "click Bottom/Back", "wait 1");
         Assert.True(player.setting.AuctionAttion);

@@ -26,14 +26,6 @@ public class SaveTests
         return TestGame.Run("click btnContinue", "wait 1", "show");
     }
 
-    private static void CloseHints()
-    {
-        for (int i = 0; i < 20 && TestGame.Show().Contains("HintPanel(Clone)"); i++)
-        {
-            TestGame.Run("click HintPanel(Clone)/BG/Buttons/Button(Clone)", "wait 1");
-        }
-    }
-
     private static string Save(string name)
     {
         return Path.Combine(TestGame.SavePath, name);
@@ -141,7 +133,7 @@ public class SaveTests
         PlayerInfo player = TestGame.Player;
         DateTime date = player.GameTime();
         Assert.Equal(11, PlayerInfo.bankData.Data.Count);
-        CloseHints();
+        TestGame.CloseHints();
         AchievesManage achieves = ObjectManage.GM.GetObject<AchievesManage>();
         while (achieves.GetTimeBackTimes() < 10)
         {
@@ -173,7 +165,7 @@ public class SaveTests
         TestGame.Run("wait 20");
         Assert.Equal(MyConvert.StringToInt(new XmlData("DefaultValue")["hospital_revive"]["value"]), player.hospital.hosHp);
         Assert.Equal(0, player.GetCollectNum("200"));
-        CloseHints();
+        TestGame.CloseHints();
 
         player.hospital.hosHp = 0;
         Assert.Contains("父亲因病去世", TestGame.Run("wait 20", "show"));
@@ -209,6 +201,7 @@ public class SaveTests
         Assert.Contains("前任Z氏集团董事长日前康复出院", TestGame.Run("click Button(Clone)", "wait 1", "show"));
         Assert.False(File.Exists(Save("SaveFile.sav")));
 
+        TestGame.CloseHints();
         TestGame.Run("click StartAnimationPanel(Clone)", "wait 1", "click StartAnimationPanel(Clone)", "wait 1",
             "click StartAnimationPanel(Clone)", "wait 1", "click StartAnimationPanel(Clone)", "wait 4");
         Assert.Contains("StartScene(Clone)", TestGame.Show());

@@ -37,6 +37,15 @@ public static class TestGame
         return output;
     }
 
+    /// <summary>Answers every open hint with its first button, as a player reading them would.</summary>
+    public static void CloseHints()
+    {
+        for (int i = 0; i < 20 && Show().Contains("HintPanel(Clone)"); i++)
+        {
+            Run("click HintPanel(Clone)/BG/Buttons/Button(Clone)", "wait 1");
+        }
+    }
+
     public static string Show()
     {
         return EngineHost.Execute("show");
