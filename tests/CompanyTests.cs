@@ -466,6 +466,7 @@ public class CompanyTests
     {
         PlayerInfo player = OpenCompanyUnlocked();
         player.AddCollect("300", 1);
+        Food.GetMoney(100000);
         GameCenter.Single.RefeshView();
         XmlData offers = new XmlData("Stocktech");
         string offer = player.coompManage.GetNowUnCoomperation("1");
