@@ -35,14 +35,21 @@ public static class Scenes
     /// </summary>
     private static void BuildHome()
     {
-        GameObject popup = new GameObject("Popup");
-        popup.SetActive(false);
-        RectTransform rect = (RectTransform)popup.transform;
-        rect.sizeDelta = new Vector2(Screen.width, Screen.height);
-        rect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        popup.AddComponent<Canvas>();
+        GameObject popup = ScreenCanvas("Popup");
         popup.AddComponent<PopupUIManage>();
         popup.SetActive(true);
+    }
+
+    /// <summary>A root canvas over the whole screen, inactive until its Inspector values are set.</summary>
+    private static GameObject ScreenCanvas(string name)
+    {
+        GameObject canvas = new GameObject(name);
+        canvas.SetActive(false);
+        RectTransform rect = (RectTransform)canvas.transform;
+        rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+        rect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        canvas.AddComponent<Canvas>();
+        return canvas;
     }
 
     /// <summary>
@@ -52,12 +59,7 @@ public static class Scenes
     /// </summary>
     private static void BuildInit()
     {
-        GameObject canvas = new GameObject("Canvas");
-        canvas.SetActive(false);
-        RectTransform rect = (RectTransform)canvas.transform;
-        rect.sizeDelta = new Vector2(Screen.width, Screen.height);
-        rect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        canvas.AddComponent<Canvas>();
+        GameObject canvas = ScreenCanvas("Canvas");
         canvas.AddComponent<GameCenter>();
         canvas.AddComponent<AssetsLoadScript>();
         canvas.AddComponent<InitScene>().Mask = Resources.Load<Sprite>("Mask");
@@ -68,7 +70,7 @@ public static class Scenes
 
         GameObject guide = new GameObject("Guide");
         guide.transform.SetParent(canvas.transform, false);
-        ((RectTransform)guide.transform).sizeDelta = rect.sizeDelta;
+        ((RectTransform)guide.transform).sizeDelta = ((RectTransform)canvas.transform).sizeDelta;
         guide.AddComponent<Image>();
         // Its own canvas sorts it over the panels that GameCenter loads later.
         Canvas overlay = guide.AddComponent<Canvas>();
