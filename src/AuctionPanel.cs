@@ -329,6 +329,7 @@ public class AuctionPanel : BaseGmManage
                 aitem.InitCollect(GameCenter.Single.LoadAuctionIcon(icon), name, info, (int)item.Value.Num, isable == "1", () =>
                 {
                     play.UseCollect(item.Value.Itemid, 1);
+                    GameCenter.Single.RefeshCharmShow();
                     InitCollect();
                 });
                 have = true;

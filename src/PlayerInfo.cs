@@ -496,6 +496,7 @@ public class PlayerInfo : BaseInter
         GameCenter.Single.homeFrame.SetFlowMoney(flowMoney);
         ObjectManage.GM.GetObject<AchievesManage>().ResetTimeBackTimes();
         DeleteBank();
+        bankData = new BankData();
     }
 
     public static void DeleteBank()

@@ -210,12 +210,15 @@ public class RobotManager
             OnJudgeRobotSAT?.Invoke(GetSATLvSum());
 
             if (sum / data.Skill.Count >= 50)
+            {
+                GameCenter.Single.StopGame();
                 play.message.addMessage(play.message.messageConfig["22"]["desc"], MessageType.Hospital, "22",
                     delegate
                     {
                         GameCenter.Single.newPaperPanel.ShowEnd();
                     }
 );
+            }
         }
     }
 

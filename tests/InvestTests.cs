@@ -153,6 +153,7 @@ public class InvestTests
         player.AddCollect("401", 1);
         player.hospital.hosHp = 30;
         int shops = player.myPLine.GetComById("1").GetBuildMaxNum();
+        float charm = player.collect.GetALLCharm();
         string room = Open("BtnStoreroom");
         Assert.Contains("name \"续命丹\"", room);
         Assert.Contains("price \"拥有数量:2\"", room);
@@ -163,7 +164,10 @@ public class InvestTests
         TestGame.Run("click AuctionItem(Clone)#2/Button", "wait 1");
         Assert.Equal(shops + 1, player.myPLine.GetComById("1").GetBuildMaxNum());
         Assert.Equal(0, player.collect.getNum("401"));
-        Assert.DoesNotContain("食品分店许可", TestGame.Show());
+        string shown = TestGame.Show();
+        Assert.DoesNotContain("食品分店许可", shown);
+        Assert.Contains("lab3\n          NowMoney \"" + (int)player.collect.GetALLCharm() + "\"", shown);
+        Assert.True(player.collect.GetALLCharm() < charm);
     }
 }
 

@@ -153,6 +153,10 @@ public class SaveTests
         Assert.Contains("Day \"" + date.AddDays(-9).Day + "\"", shown);
         Assert.Contains("NowMoney \"" + player.flowMoney.ToUnitString("F2") + "\"", shown);
         Assert.Contains("积累次数：0/10", shown);
+
+        GameCenter.Single.GOToNextDay();
+        Assert.All(Read<BankData>(BankData.Parser, "BankFile.sav").Data,
+            day => Assert.True(ProtobufSerializer.DeSerialize(PlayerData.Parser, day).NowTime.ToDateTime() <= date.AddDays(-8)));
     }
 
     [Fact]
@@ -198,13 +202,14 @@ public class SaveTests
         player.robotManage.AddUpdata("1", 0);
 
         Assert.Contains("机器人研究已全部完成", TestGame.Run("wait 60", "show"));
-        Assert.Contains("前任Z氏集团董事长日前康复出院", TestGame.Run("click Button(Clone)", "wait 1", "show"));
+        Assert.Contains("前任Z氏集团董事长日前康复出院", TestGame.Run("click Button(Clone)", "wait 21", "show"));
         Assert.False(File.Exists(Save("SaveFile.sav")));
 
         TestGame.CloseHints();
         TestGame.Run("click StartAnimationPanel(Clone)", "wait 1", "click StartAnimationPanel(Clone)", "wait 1",
             "click StartAnimationPanel(Clone)", "wait 1", "click StartAnimationPanel(Clone)", "wait 4");
         Assert.Contains("StartScene(Clone)", TestGame.Show());
+        Assert.False(File.Exists(Save("SaveFile.sav")));
     }
 
     [Fact]
