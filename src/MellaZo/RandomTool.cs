@@ -1,6 +1,6 @@
 /*
  * The game's random numbers: an int in [min, max), a float between min and max, and a chance given
- * in ten-thousandths. The generator has a fixed seed, so the same play gives the same numbers.
+ * in ten-thousandths, from one unseeded generator, so each game draws its own numbers.
  */
 using System;
 
@@ -8,7 +8,7 @@ namespace MellaZo
 {
     public static class RandomTool
     {
-        private static readonly Random random = new Random(0);
+        private static readonly Random random = new Random();
 
         /// <summary>
         /// max is excluded; min when the range is empty.
