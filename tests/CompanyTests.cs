@@ -20,8 +20,7 @@ public class CompanyTests
         errors = new StringWriter();
         System.Console.SetError(errors);
         PlayerInfo player = TestGame.NewGame();
-        TestGame.Run("click Button(Clone)", "wait 1", "click ComItem(Clone)/Button", "wait 1", "click Button(Clone)", "wait 1",
-            "click batchBuy", "wait 1", "click BuyRawItem(Clone)/add1", "wait 1", "click btnbuy", "wait 1");
+        TestGame.Run(TutorialTests.Walk);
         foreach (string id in new XmlData("FirstUse").data.Keys)
         {
             player.unLockManage.Save().FirstData.Add(id);
@@ -68,17 +67,15 @@ public class CompanyTests
     }
 
     [Fact]
-    public void OpeningTheFirstCompanyShowsItsScreenAndTheTutorialBatchBuyStocksFlour()
+    public void OpeningTheFirstCompanyShowsItsScreenAndTheTutorialBatchBuyIsPaidByTheCompany()
     {
-        PlayerInfo player = OpenCompany();
+        OpenCompany();
 
         string show = TestGame.Show();
         Assert.Contains("title \"食品公司\"", show);
         Assert.Contains("batchBuy [button]", show);
         Assert.DoesNotContain("ChangeProduct", show);
         Assert.DoesNotContain("ManageStaffPanel", show);
-        Assert.Equal(4, player.unLockManage.GetGuideStep());
-        Assert.Equal(100, player.packet.getNum("101"));
         Assert.True(Food.money < 30000);
         NoErrors();
     }

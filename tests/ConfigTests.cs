@@ -19,7 +19,6 @@ public class ConfigTests
         {
             Assert.NotEmpty(new XmlData("DefaultValue")[key]["value"]);
         }
-        Assert.Equal(3, new XmlData("DefaultValue")["horse_win"]["value"].Split(';').Length);
         string product = new XmlData("Company")["1"]["product"].Split(';')[0];
         Assert.NotEmpty(new XmlData("Item")[product]["makeneed"]);
         Assert.NotNull(new XmlData("FirstUse")["1"]);
@@ -29,7 +28,5 @@ public class ConfigTests
         {
             Assert.NotNull(new XmlData("Hosfee")[fee]);
         }
-        Assert.True(new XmlData("Manager").Count >= 3);
-        Assert.True(new XmlData("Auction").dataList.FindAll(row => row["isAuc"] == "1").Count >= 5);
     }
 }

@@ -1,5 +1,5 @@
-using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class TutorialTests
@@ -20,9 +20,10 @@ public class TutorialTests
         return player;
     }
 
-    private static int StopNum()
+    /// <summary>The HUD's day bar, which moves while the clock runs.</summary>
+    private static float DayBar()
     {
-        return (int)typeof(GameCenter).GetField("stopNum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameCenter.Single);
+        return GameCenter.Single.homeFrame.transform.Find("RollLabel/progress").GetComponent<Image>().fillAmount;
     }
 
     [Fact]
@@ -35,7 +36,9 @@ public class TutorialTests
             TestGame.Run(Walk[i], Walk[i + 1]);
             if (i < Walk.Length - 2)
             {
-                Assert.True(StopNum() > 0, Walk[i]);
+                float bar = DayBar();
+                TestGame.Run("wait 1");
+                Assert.Equal(bar, DayBar());
             }
         }
 
@@ -44,7 +47,9 @@ public class TutorialTests
         string show = TestGame.Show();
         Assert.DoesNotContain("  Guide\n", show);
         Assert.DoesNotContain("BuyRawPanel\n", show);
-        Assert.Equal(0, StopNum());
+        float stopped = DayBar();
+        TestGame.Run("wait 1");
+        Assert.NotEqual(stopped, DayBar());
         TestGame.Run("click Bottom/Back", "wait 20");
         Assert.Equal(2, player.GameTime().Day);
     }
