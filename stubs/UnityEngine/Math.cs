@@ -1,6 +1,7 @@
 /*
  * Stand-in for the Unity engine: the value types and Mathf, with Unity's semantics where the game
- * depends on them (approximate Vector3 equality, banker's rounding, SmoothDamp on Time.deltaTime).
+ * depends on them (approximate Vector3 equality, banker's rounding); SmoothDamp eases a value to its
+ * target on Time.deltaTime and settles there.
  */
 using System;
 
@@ -234,8 +235,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Epsilon = 1.401298E-45f;
-
         public static float Abs(float f)
         {
             return Math.Abs(f);
@@ -272,30 +271,51 @@ namespace UnityEngine
             return value < 0 ? 0 : value > 1 ? 1 : value;
         }
 
+        /// <summary>
+        /// True when a and b differ by no more than one part in 2^20 (about a millionth) of the
+        /// larger of the two; equal values, zeros included, always match.
+        /// </summary>
         public static bool Approximately(float a, float b)
         {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+            if (a == b)
+            {
+                return true;
+            }
+            float larger = Math.Max(Math.Abs(a), Math.Abs(b));
+            return Math.Abs(a - b) <= larger / (1 << 20);
         }
 
-        /// <summary>A critically damped spring towards target over about smoothTime seconds.</summary>
+        /// <summary>
+        /// An eased approach to target that arrives after about smoothTime seconds and then stays
+        /// there. The value brakes evenly and comes to rest on target: from rest, or when the speed
+        /// kept in currentVelocity would not get it there within smoothTime, it sets off at the
+        /// speed that stops it on target in smoothTime. On the frame that less than one and a half
+        /// frames of travel remain it lands exactly on target and currentVelocity becomes 0, so the
+        /// next call returns target unchanged.
+        /// </summary>
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            float deltaTime = Time.deltaTime;
-            smoothTime = Math.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float change = current - target;
-            float originalTo = target;
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = current - change + (change + temp) * exp;
-            if (originalTo - current > 0f == output > originalTo)
+            float frame = Time.deltaTime;
+            float duration = Math.Max(smoothTime, frame);
+            float direction = Math.Sign(target - current);
+            float distance = Math.Abs(target - current);
+            // The speed towards the target; braking evenly from it, the value stops after
+            // 2 * distance / speed seconds.
+            float speed = currentVelocity * direction;
+            if (speed <= 0 || 2 * distance > speed * duration)
             {
-                output = originalTo;
-                currentVelocity = (output - originalTo) / deltaTime;
+                speed = 2 * distance / duration;
             }
-            return output;
+            float remaining = speed > 0 ? 2 * distance / speed : 0;
+            if (remaining < 1.5f * frame)
+            {
+                currentVelocity = 0;
+                return target;
+            }
+            float braking = speed / remaining;
+            float moved = speed * frame - braking * frame * frame / 2;
+            currentVelocity = (speed - braking * frame) * direction;
+            return current + moved * direction;
         }
     }
 }
