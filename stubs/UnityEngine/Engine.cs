@@ -523,7 +523,7 @@ namespace UnityEngine
         {
             if (owner.gameObject == null || !owner.gameObject.activeInHierarchy)
             {
-                Console.Error.WriteLine("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                Console.Error.WriteLine("StartCoroutine: '" + owner.name + "' is not active in the scene, so the routine does not run");
                 return null;
             }
             Coroutine co = new Coroutine(owner, routine);
@@ -666,7 +666,7 @@ namespace UnityEngine
         {
             if (!sceneBuilders.ContainsKey(name))
             {
-                Console.Error.WriteLine("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                Console.Error.WriteLine("LoadScene: no scene named '" + name + "' is built here");
                 return;
             }
             if (inFrame)

@@ -68,9 +68,9 @@ namespace UnityEngine
                     }
                     break;
                 case "key":
-                    if (Enum.TryParse(argument, out KeyCode key) && Enum.IsDefined(key))
+                    if (Enum.IsDefined(typeof(KeyCode), argument))
                     {
-                        Input.keysNext.Add(key);
+                        Input.keysNext.Add(Enum.Parse<KeyCode>(argument));
                     }
                     else
                     {

@@ -405,7 +405,7 @@ namespace UnityEngine
             }
             if (index < 0 || index >= m_Children.Count)
             {
-                throw new UnityException("Transform child out of bounds");
+                throw new UnityException("GetChild(" + index + "): the transform has " + m_Children.Count + " children");
             }
             return m_Children[index];
         }

@@ -27,8 +27,8 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        LinuxPlayer = 13,
-        Android = 11
+        LinuxPlayer,
+        Android
     }
 
     public static class Application
@@ -70,9 +70,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Escape = 27,
-        Space = 32
+        None,
+        Escape,
+        Space
     }
 
     public static class Input
@@ -244,7 +244,7 @@ namespace UnityEngine
         {
             if (!Directory.Exists(path))
             {
-                Debug.LogError("Unable to open archive file: " + path);
+                Debug.LogError("AssetBundle.LoadFromFile: no bundle folder at " + path);
                 return null;
             }
             return new AssetBundle(path);
