@@ -14,8 +14,8 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        InBack = 26,
-        OutBack = 27
+        InBack,
+        OutBack
     }
 
     public delegate void TweenCallback();
@@ -175,19 +175,19 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.position;
             return Tweener.To(target, from.x, endValue, duration, x => target.position = new Vector3(x, target.position.y, target.position.z));
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.position;
             return Tweener.To(target, from.y, endValue, duration, y => target.position = new Vector3(target.position.x, y, target.position.z));
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return Tweener.To(target, target.localPosition, endValue, duration, v => target.localPosition = v);
         }
@@ -202,14 +202,14 @@ namespace DG.Tweening
             return Tweener.To(target, target.localScale.y, endValue, duration, y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z));
         }
 
-        public static int DOComplete(this Component target, bool withCallbacks = false)
+        public static int DOComplete(this Component target)
         {
             return TweenDriver.Stop(target, true);
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return TweenDriver.Stop(target, complete);
+            return TweenDriver.Stop(target, false);
         }
     }
 
@@ -233,7 +233,7 @@ namespace DG.Tweening
                 from.b + (endValue.b - from.b) * t, from.a + (endValue.a - from.a) * t));
         }
 
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
             return Tweener.To(target, target.anchoredPosition.y, endValue, duration, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y));
         }
