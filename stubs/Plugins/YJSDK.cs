@@ -14,11 +14,6 @@ namespace YJSDK
         private static YJSDKManager manager;
         private readonly List<(float, Action)> due = new List<(float, Action)>();
 
-        public static bool Initialized
-        {
-            get { return manager != null; }
-        }
-
         public static void Init()
         {
             if (manager == null)

@@ -130,7 +130,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [SerializeField]
         private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
@@ -142,15 +142,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                m_OnClick.Invoke();
-            }
-        }
-
-        /// <summary>A submit presses the button as a click does.</summary>
-        public virtual void OnSubmit(BaseEventData eventData)
         {
             if (IsActive() && IsInteractable())
             {
