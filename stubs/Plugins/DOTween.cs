@@ -33,18 +33,24 @@ namespace DG.Tweening
 
         internal float Eased(float t)
         {
-            const float s = 1.70158f;
             switch (ease)
             {
                 case Ease.InBack:
-                    return t * t * ((s + 1) * t - s);
+                    // The overshoot run backwards: it first draws back behind the start.
+                    return 1 - PastTheEnd(1 - t);
                 case Ease.OutBack:
-                    t -= 1;
-                    return t * t * ((s + 1) * t + s) + 1;
+                    return PastTheEnd(t);
                 default:
                     // DOTween's default ease, OutQuad.
                     return -t * (t - 2);
             }
+        }
+
+        /// <summary>Runs a few percent past the end, then settles back onto it.</summary>
+        private static float PastTheEnd(float t)
+        {
+            float left = 1 - t;
+            return 1 - left * left * (1 - 2.5f * t);
         }
     }
 

@@ -86,11 +86,11 @@ namespace UnityEngine
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
 
-        /// <summary>Approximate, as in Unity: the squared distance is below 1e-10.</summary>
+        /// <summary>Approximate, as in Unity: the two points lie closer than a hundred-thousandth.</summary>
         public static bool operator ==(Vector3 a, Vector3 b)
         {
             float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
-            return dx * dx + dy * dy + dz * dz < 9.99999944E-11f;
+            return Math.Sqrt(dx * dx + dy * dy + dz * dz) < 0.00001;
         }
 
         public static bool operator !=(Vector3 a, Vector3 b)
