@@ -31,10 +31,10 @@ public class BulidManage
     public BulidManage(PlayerInfo play)
     {
         buildData = new BuildManageData();
+        buildData.TodayFee = 100;
         LoadConfig();
         InitShowBuild(play.GameTime());
         this.play = play;
-        buildData.TodayFee = 100;
     }
     public BulidManage(BuildManageData data)
     {
@@ -91,11 +91,11 @@ public class BulidManage
         if (play.collect.UseItem("301", 1))
         {
             InitShowBuild(play.GameTime());
+            ObjectManage.GM.GetObject<HintPanel>().ShowHint("系统提示", "刷新成功", new string[] { "确定" }, new UnityAction[] {
+             ()=>{
+             ObjectManage.GM.GetObject<HintPanel>().HideView();
+         }});
         }
-        ObjectManage.GM.GetObject<HintPanel>().ShowHint("系统提示", "刷新成功", new string[] { "确定" }, new UnityAction[] {
-         ()=>{
-         ObjectManage.GM.GetObject<HintPanel>().HideView();
-     }});
     }
 
     public void Account(DateTime time)
@@ -143,7 +143,7 @@ public class BulidManage
             }});
             return;
         }
-        if (!buildData.ShowID.Contains(buid))
+        if (!buildData.ShowID.Contains(buid) || buid.IsSell)
         {
             ObjectManage.GM.GetObject<HintPanel>().ShowHint("提示", "该房已售出，不可购买", new string[] { "确定" }, new UnityAction[] {
               ()=>{
