@@ -265,10 +265,9 @@ public class Company
 				if(GetAllMoney()<newLine)
 				{
 					ObjectManage.GM.GetObject<HintPanel> ().ShowHint ("提示","公司资金不足",new string[]{"确定"},new UnityEngine.Events.UnityAction[]{()=>{ObjectManage.GM.GetObject<HintPanel> ().HideView();}});
-				}else
+				}else if(AddProductLine() != null)
 				{
 					UseMoney(newLine);
-					AddProductLine();
 					OnComplete();
 				}
 			}});
@@ -568,7 +567,8 @@ public class ProductLine : Industry
         string[] need = productConfig[productId]["makeneed"].Split(';');
         needitem = new MakeNeedItem[need.Length];
         //解析造物所需物品
-        makeSpeed = MyConvert.StringToInt(productConfig[productId]["makespeed"]);
+        makeSpeed = MyConvert.StringToFloat(productConfig[productId]["makespeed"]);
+        makeCost = MyConvert.StringToFloat(productConfig[productId]["makecost"]);
         for (int i = 0; i < need.Length; i++)
         {
             needitem[i] = new MakeNeedItem();
@@ -699,8 +699,8 @@ public class ProductLine : Industry
 		float cost = takeNum * makeCost * player.GetMakeCostAddition (productId,data.Typeid);
 
         //生产强制立即取走要计算清零
-		getNum = 0;
 		num = num + lastNum - getNum - takeNum;
+		getNum = 0;
         return takeNum;
     }
     /// <summary>
@@ -888,6 +888,7 @@ public class Market:Industry
 		Debug.Log ("出售:speed:" + sellSpeed + ":" + sellNum);
         player.packet.UseItem(productId,sellNum);
         float money = price * sellNum;
+		com.GetMoney(money);
 		data.StartTime.Day ++;
     }
 	public override void AettleAccounts ()
