@@ -32,6 +32,7 @@ public class HospitalManage
     public HospitalManage(SaveDataPacket.HospitalData data, PlayerInfo play)
     {
         this.play = play;
+        Init();
         if (data != null)
         {
             skillItem = new Dictionary<string, HospitalSkill>();
@@ -51,7 +52,6 @@ public class HospitalManage
             this.data = new HospitalData();
             InitSkill();
         }
-        Init();
         CaculMakeRatio();
     }
     public int MaxHp { get; private set; }
@@ -756,6 +756,10 @@ public class HospitalManage
                     StratTime = ToolExent.SaveTimeParse(start),
                     Time = time,
                 });
+            }
+            else
+            {
+                return false;
             }
         }
         return true;
