@@ -18,7 +18,7 @@ public class BuffClassBase
 
     public BuffClassBase(string id)
     {
-
+        buffID = id;
     }
 
     public virtual void OnStart(System.DateTime start)
