@@ -201,6 +201,8 @@ public class CompanyTests
             TestGame.Run("click addLine/Button", "wait 0.5");
             Answer(1);
         }
+        Food.BuyProductLine(() => { });
+        Answer(1);
 
         Assert.Equal(3, Food.industry.OfType<ProductLine>().Count());
         Assert.Equal(company - 40000, Food.money, 2);
@@ -237,6 +239,9 @@ public class CompanyTests
         Assert.Equal("1002", Food.industry.OfType<ProductLine>().Single().productId);
         Assert.Equal("1002", Food.industry.OfType<Market>().Single().productId);
         Assert.Contains("蛋糕[库存:0]", TestGame.Show());
+        double company = Food.money;
+        Food.industry.OfType<ProductLine>().Single().ProductNum(1);
+        Assert.Equal(company - 20 * player.GetMakeCostAddition("1002", "1"), Food.money, 2);
         NoErrors();
     }
 
@@ -369,6 +374,12 @@ public class CompanyTests
         player.buildManage.BuyBuildData(new BuildData { Id = "1" }, "1");
         Assert.Contains("该房已售出，不可购买", TestGame.Show());
         Assert.Empty(builds.BuyID);
+        Answer(0);
+        player.buildManage.BuyBuildData(builds.ShowID[0], "1");
+        TestGame.CloseHints();
+        player.buildManage.BuyBuildData(builds.ShowID[0], "1");
+        Assert.Contains("该房已售出，不可购买", TestGame.Show());
+        Assert.Single(builds.BuyID);
     }
 
     [Fact]
@@ -517,6 +528,21 @@ public class CompanyTests
         Assert.Equal(2 * sugarUsed, 100 - player.packet.getNum("101"));
         Assert.True(Food.money > company);
         NoErrors();
+    }
+
+    [Fact]
+    public void TheOfflineDaySaleTakesTheStockAndPaysForIt()
+    {
+        PlayerInfo player = OpenCompany();
+        player.packet.AddItem("1001", 100);
+        double company = Food.money;
+        float price = player.GetItemSellPrice("1001", "1");
+
+        Food.industry.OfType<Market>().Single().GetTodayNum();
+
+        float sold = 100 - player.packet.getNum("1001");
+        Assert.True(sold > 0);
+        Assert.Equal(company + sold * price, Food.money, 0);
     }
 
     [Fact]

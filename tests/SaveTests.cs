@@ -121,6 +121,18 @@ public class SaveTests
         Assert.Equal(File.ReadAllLines(Save("SaveFile.sav"))[0], bank.Data.Last());
     }
 
+    [Fact]
+    public void ASaveWithoutHospitalDataContinuesWithTheHospitalAfresh()
+    {
+        string dir = Played(1);
+        PlayerData data = Read<PlayerData>(PlayerData.Parser, "SaveFile.sav");
+        data.Hospital = null;
+        File.WriteAllText(Save("SaveFile.sav"), ProtobufSerializer.Serialize(data));
+
+        Assert.Contains("HomeFrame(Clone)", Continue(dir));
+        Assert.Equal(TestGame.Player.hospital.MaxHp, TestGame.Player.hospital.hosHp);
+    }
+
     private static T Read<T>(Google.Protobuf.MessageParser<T> parser, string file) where T : Google.Protobuf.IMessage<T>
     {
         return ProtobufSerializer.DeSerialize(parser, File.ReadAllLines(Save(file))[0]);
