@@ -26,9 +26,9 @@ public class ManagerManage
 			{
 				this.SetManagerSkillInfo(this.data.Managers[i]);
 			}
-			for (int j = 0; j < this.data.Managers.Count; j++)
+			for (int j = 0; j < this.data.TalentMarket.Count; j++)
 			{
-				this.SetManagerSkillInfo(this.data.Managers[j]);
+				this.SetManagerSkillInfo(this.data.TalentMarket[j]);
 			}
 		}
 	}
@@ -113,7 +113,7 @@ public class ManagerManage
 		//在这里初始化刷新间隔时间
 		this.data.TalentTime = ToolExent.toSaveTime(this.play.GameTime());
 		this.talentMarket.Clear();
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < 3 && this.managers.Count + this.talent.Count < this.ManagerConfig.data.Count; i++)
 		{
 			this.talentMarket.Add(this.RandManager());
 		}
