@@ -74,7 +74,7 @@ public class CoomperatorManager
                 break;
             }
         }
-        if (needRodamCom[comid].Count > 0)
+        if (needRodamCom.ContainsKey(comid) && needRodamCom[comid].Count > 0)
         {
             int dex = RandomTool.GetRandom(0, needRodamCom[comid].Count);
             string key = needRodamCom[comid][dex];

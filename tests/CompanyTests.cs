@@ -481,6 +481,18 @@ public class CompanyTests
         Assert.Contains("刷新成功", TestGame.Show());
         Assert.Equal(offer == "1" ? "2" : "1", player.coompManage.GetNowUnCoomperation("1"));
         Assert.Equal(0, player.GetCollectNum("300"));
+
+        // With every offer taken, a continued game's refresh says there is none.
+        Answer(0);
+        TestGame.Run("click CooperItem/Button", "wait 0.5");
+        Days(1);
+        TestGame.Boot(TestGame.DataDir);
+        TestGame.Run("click btnContinue", "wait 1");
+        TestGame.Player.AddCollect("300", 1);
+        TestGame.CloseHints();
+        TestGame.Run("click ComItem(Clone)/Button", "wait 1", "click btnRefesh", "wait 0.5");
+        Answer(0);
+        Assert.Contains("暂无其它商务合作", TestGame.Show());
         NoErrors();
     }
 
