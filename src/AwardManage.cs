@@ -24,7 +24,7 @@ public class AwardManage
     public AwardManage(PlayerInfo play, AwardData data)
     {
         this.play = play;
-        this.data = data;
+        this.data = data ?? new AwardData();
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class AwardManage
     /// </summary>
     public bool JudgeIsCD(AdAwardType id)
     {
-        if (data.Data == null)//为了兼容老版本
+        if (data.Data.Count == 0)//为了兼容老版本
         {
             for (int i = 0; i < awardNum; i++)
             {
