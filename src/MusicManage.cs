@@ -92,6 +92,7 @@ public class MusicManage : MonoBehaviour {
                         if (!item.Value[i].isPlaying)
                         {
                             Destroy(item.Value[i]);
+                            allAudio.Remove(item.Value[i]);
                             item.Value.RemoveAt(i);
                             i--;
                         }
@@ -109,6 +110,10 @@ public class MusicManage : MonoBehaviour {
     public void SetMute(bool bo , MusicType track = MusicType.Default)
     {
         mutelist[track] = bo;
+        if (!SongEffect.ContainsKey(track))
+        {
+            SongEffect.Add(track, new List<AudioSource>());
+        }
         for (int i = 0; i < SongEffect[track].Count; i++)
         {          
            SongEffect[track][i].mute = bo;          
@@ -168,9 +173,12 @@ public class MusicManage : MonoBehaviour {
             {
                 if (!allAudio[i].isPlaying)
                 {
-                    SongEffect[(MusicType)int.Parse(allAudio[i].name)].Remove(allAudio[i]);
+                    foreach (List<AudioSource> list in SongEffect.Values)
+                    {
+                        list.Remove(allAudio[i]);
+                    }
                     SongEffect[track].Add(allAudio[i]);
-                    allAudio[i].mute = mutelist[track];
+                    allAudio[i].mute = mutelist[track] || AllMute;
                     
                     return;
                 }
@@ -181,6 +189,6 @@ public class MusicManage : MonoBehaviour {
         newAudioSource.name = ((int)track).ToString();
         SongEffect[track].Add(newAudioSource);
         //同步静音设置
-        SongEffect[track][SongEffect[track].Count-1].mute = mutelist[track];
+        SongEffect[track][SongEffect[track].Count-1].mute = mutelist[track] || AllMute;
     }
 }

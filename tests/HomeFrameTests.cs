@@ -48,4 +48,24 @@ public class HomeFrameTests
         Assert.Contains("audio/Click", clips);
         Assert.Contains("audio/Pop", clips);
     }
+
+    [Fact]
+    public void MutingHoldsForNewSourcesAndTheCleanupForgetsTheSourcesItDestroys()
+    {
+        TestGame.Boot();
+        MusicManage music = MusicManage.Single;
+        AudioClip clip = Resources.Load<AudioClip>("audio/Click");
+        music.SetMute(true);
+        Assert.True(music.AddMuicPlay(clip).mute);
+
+        music.SetMute(false);
+        music.AllSetMute(true);
+        for (int i = 0; i < 7; i++)
+        {
+            Assert.True(music.AddMuicPlay(clip).mute);
+        }
+        TestGame.Run("wait 11");
+        Assert.Equal(music.MaxNum, music.SongEffect[MusicType.Default].Count);
+        Assert.Equal(music.SongEffect[MusicType.Default], MusicManage.allAudio);
+    }
 }
