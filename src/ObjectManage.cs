@@ -97,7 +97,7 @@ public class ObjectManage{
     {
         foreach (KeyValuePair<string, BaseInter> item in gameDic)
         {
-            if (item.Value == null && item.Value is UnityEngine.Object)
+            if ((item.Value as UnityEngine.Object) != null)
             {
                 UnityEngine.Object.Destroy(item.Value.GetGameObject());
             }
