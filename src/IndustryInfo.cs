@@ -209,7 +209,7 @@ public class IndustryInfo : BaseGmManage
                 ClearRawList();
                 GameCenter.Single.ShowPanel(0);
             }
-            else if (makeAndSellPanel.gameObject.activeSelf)
+            else if (makeAndSellPanel.gameObject.activeSelf || !isLayOutOver)
             {
                 makeAndSellPanel.gameObject.SetActive(false);
                 gameObject.SetActive(false);
@@ -695,6 +695,7 @@ public class IndustryInfo : BaseGmManage
     private void OnDisable()
     {
         isShow = false;
+        isLayOutOver = true;
     }
     bool isShow = false;
     /*跳转合作商*/

@@ -497,6 +497,11 @@ public class CompanyTests
         string show = TestGame.Show();
         Assert.Contains("title \"食品公司\"", show);
         Assert.DoesNotContain("buttonPanel", show);
+
+        TestGame.Run("click Back", "click ComItem(Clone)/Button", "click Back", "click ComItem(Clone)/Button", "wait 0.5");
+        show = TestGame.Show();
+        Assert.Contains("RawContent", show);
+        Assert.Contains("addLine", show);
         NoErrors();
     }
 
