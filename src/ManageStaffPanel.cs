@@ -247,7 +247,10 @@ public class ManageStaffPanel : PopupUIbase
                 labTotal.text = "中介费用:" + (num - com.GetAllStaff()) * fee;
             }
             else
+            {
+                allFee = 0;
                 labTotal.text = string.Empty;
+            }
             labmoney.text = "工资:" + com.GetAllStaff() * com.staffs.Wages + "/天\n工资:" + num * com.staffs.Wages + "/天";
             labstaffs.text = "当前:" + com.GetAllStaff() + "\n目标:" + num;
             return true;
@@ -383,6 +386,7 @@ public class ManageStaffPanel : PopupUIbase
 
     new void OnDisable()
     {
+        TickManage.DeaultTick.ClearInvoke(ChangeNum);
         ChangeNum = null;
     }
 }

@@ -153,6 +153,11 @@ public class CompanyTests
         Assert.Equal(7, Food.GetAllStaff());
         Assert.Equal(0, Food.staffs.Num);
         Assert.Contains("员工开支:700/日", TestGame.Show());
+
+        double before = Food.money;
+        TestGame.Run("click btnstaffs", "wait 0.5", "click ManageStaffPanel/Add1", "click ManageStaffPanel/Minus10", "click ManageStaffPanel/OK", "wait 0.5");
+        Assert.Equal(0, Food.GetAllStaff());
+        Assert.Equal(before, Food.money);
         NoErrors();
     }
 
