@@ -328,6 +328,7 @@ public class PopupUIbase : BaseGmManage {
         maskPos.y = img.transform.position.y;
         maskPos.z = img.transform.position.z;
         img.sprite = maskSprite;
+        img.color = maskColor;
 
     }
 
@@ -523,7 +524,10 @@ public class PopupUIbase : BaseGmManage {
     }
     public virtual void OnDestroy()
     {
-        // Passes the mask Button to Destroy when the window is destroyed.
-        Destroy(mask);
+        // Destroys the mask's object with the window, wherever the mask sits.
+        if (mask != null)
+        {
+            Destroy(mask.gameObject);
+        }
     }
 }

@@ -39,7 +39,7 @@ public class HomeFrameTests
     }
 
     [Fact]
-    public void ClicksAndPopupsPlayTheirClipsThroughMusicManage()
+    public void ClicksAndPopupsPlayTheirClipsThroughMusicManageAndAPopupDimsTheScreen()
     {
         TutorialTests.Tutored();
         TestGame.Run("click RollLabel");
@@ -47,5 +47,7 @@ public class HomeFrameTests
         string[] clips = MusicManage.Single.SongEffect[MusicType.Default].Select(s => s.clip.name).ToArray();
         Assert.Contains("audio/Click", clips);
         Assert.Contains("audio/Pop", clips);
+        Color mask = GameCenter.Single.messagePanel.mask.GetComponent<UnityEngine.UI.Image>().color;
+        Assert.Equal(new[] { 0f, 0f, 0f, 0.7f }, new[] { mask.r, mask.g, mask.b, mask.a });
     }
 }
