@@ -39,6 +39,9 @@ public class BuildPanel : PopupUIbase
         labinfo = transform.Find("info").GetComponent<Text>();
         labTitle = transform.Find("Text").GetComponent<Text>();
         labDes = transform.Find("dec").GetComponent<Text>();
+        btnBack = transform.Find("Bottom/Back").GetComponent<ButtonExtend>();
+        sllotPanel = transform.parent.Find("ChangeSllot").GetComponent<BuildChangeSllot>();
+        sllotPanel.Init();
         buildItem = new ItemManage<BuildItem>(transform.Find("Scroll View/Viewport/Content").Find("BuildItem").GetComponent<BuildItem>());
         buildItem.prefabItem.HideView();
         xmldata = new XmlData("Company");
