@@ -31,11 +31,13 @@ public class ButtonExtend : UnityEngine.UI.Button
     }
     public override void OnPointerDown(UnityEngine.EventSystems.PointerEventData eventData)
     {
+        base.OnPointerDown(eventData);
         OnPointDown.Invoke();
     }
 
     public override void OnPointerUp(UnityEngine.EventSystems.PointerEventData eventData)
     {
+        base.OnPointerUp(eventData);
         OnPointUp.Invoke();
     }
 
@@ -44,6 +46,7 @@ public class ButtonExtend : UnityEngine.UI.Button
     /// </summary>
     public override void OnPointerExit(UnityEngine.EventSystems.PointerEventData eventData)
     {
+        base.OnPointerExit(eventData);
         OnPointUp.Invoke();
     }
     /// <summary>

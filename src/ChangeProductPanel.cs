@@ -89,6 +89,7 @@ public class ChangeProductPanel : PopupUIbase
                 }
 
                 co[makeNeed.Length] = "加工成本:" + MellaZo.MyConvert.StringToFloat(itemData[xx]["makecost"]) * GetObject<PlayerInfo>().GetMakeCostAddition(xx, industry.com.typeid);
+                co = System.Array.FindAll(co, c => c != null);
 
                 gm.SetText(showname, itemData[xx]["icon"], co, false);
 

@@ -87,6 +87,7 @@ public class CooperPanel : PopupUIbase
             play = GetObject<PlayerInfo>();
         }
         this.com = com;
+        togAttention.isOn = play.setting.CooperationAttention;
 
        
         itemlist.HideAll();

@@ -74,6 +74,7 @@ public class CreateComPanel : PopupUIbase
     {
         base.ShowView();
         prefabItem.HideAll();
+        money.Clear();
         foreach (var item in config.data)
         {
             Transform tran = prefabItem.Instantiate<Transform>();

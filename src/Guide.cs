@@ -137,6 +137,7 @@ public class Guide : BaseGmManage, IPointerClickHandler, IPointerDownHandler, IP
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
+        isPass = false;
         PassEvent(eventData, ExecuteEvents.pointerClickHandler);
         if (isPass)
         {

@@ -85,7 +85,7 @@ public class ManagerPanel : PopupUIbase
         btnBack.onClick_RemoveAllListener();
         btnBack.onClick_AddListener(() =>
         {
-            btnBack.transform.parent.gameObject.SetActive(true);
+            btnBack.transform.parent.gameObject.SetActive(false);
             HideView();
         });
     }
@@ -134,6 +134,7 @@ public class ManagerPanel : PopupUIbase
                 }
                 else  if(play.managers.OfficeManager(temp,com))
                 {
+                    GetObject<IndustryInfo>().RefreshView();
                     HideView();
                 }
             } );

@@ -40,7 +40,7 @@ public class MessagePanel : PopupUIbase {
     IEnumerator layOut()
     {
         yield return 0;
-        itemManage.prefabItem.transform.parent.GetComponent<VerticalLayoutGroup>().useGUILayout = true;
+        itemManage.prefabItem.transform.parent.GetComponent<VerticalLayoutGroup>().SetLayoutVertical();
     }
 
     private void OnDestroy()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class PopupUIManage : BaseGmManage {
@@ -41,7 +42,7 @@ public class PopupUIManage : BaseGmManage {
                 Debug.LogError("Current PopupUI Count is 0");
                 return;
             }
-            currentPopup.Pop();
+            currentPopup = new Stack<PopupUIbase>(currentPopup.Where(popup => !popup.Equals(uiItem)).Reverse());
             Stack<PopupUIbase>.Enumerator enumerator = currentPopup.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -61,7 +62,7 @@ public class PopupUIManage : BaseGmManage {
 
     public PopupUIbase GetCurrentPopup()
     {
-        return currentPopup.Peek();
+        return currentPopup.Count > 0 ? currentPopup.Peek() : null;
     }
 
     public void HideAllPopupUI()

@@ -75,10 +75,12 @@ public class StockInfoPanel : BaseGmManage
         labMoney.text = "最新价:" + stockinfo.sellPrice.ToString("F1");
         labTodayNum.text = "可交易量:" + stockinfo.dailyNum.ToUnitString();
         labGetPrice.text = "持仓价:" + stockinfo.getPrice.ToString("F1");
+        btnBuy.onClick_RemoveAllListener();
         btnBuy.onClick_AddListener(delegate ()
         {
             this.GetObject<ChangeValuePanel>().ShowRaw("买入", stockinfo, false);
         });
+        btnSell.onClick_RemoveAllListener();
         btnSell.onClick_AddListener(delegate ()
         {
             this.GetObject<ChangeValuePanel>().ShowRaw("卖出", stockinfo, true);
