@@ -32,20 +32,4 @@ public class BarTests
         TestGame.Run("click BarItem(Clone)/Button", "wait 1");
         Assert.Equal(cash + 4000 + 8000, player.flowMoney);
     }
-
-    [Fact]
-    public void ASaveWithoutAwardDataOffersEveryAd()
-    {
-        TutorialTests.Tutored();
-        GameCenter.Single.GOToNextDay();
-        string file = System.IO.Path.Combine(TestGame.SavePath, "SaveFile.sav");
-        SaveDataPacket.PlayerData data = MellaZo.ProtobufSerializer.DeSerialize(SaveDataPacket.PlayerData.Parser, System.IO.File.ReadAllLines(file)[0]);
-        data.AwardData = null;
-        System.IO.File.WriteAllText(file, MellaZo.ProtobufSerializer.Serialize(data));
-
-        TestGame.Boot(TestGame.DataDir);
-        TestGame.Run("click btnContinue", "wait 1", "click btnBar", "wait 1");
-        TestGame.CloseHints();
-        Assert.Equal(4, Regex.Matches(TestGame.Show(), "Text \"观看\"").Count);
-    }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using MellaZo;
 using SaveDataPacket;
 using Xunit;
@@ -122,15 +123,20 @@ public class SaveTests
     }
 
     [Fact]
-    public void ASaveWithoutHospitalDataContinuesWithTheHospitalAfresh()
+    public void ASaveWithoutHospitalOrAwardDataContinuesWithBothAfresh()
     {
-        string dir = Played(1);
+        TutorialTests.Tutored();
+        GameCenter.Single.GOToNextDay();
         PlayerData data = Read<PlayerData>(PlayerData.Parser, "SaveFile.sav");
         data.Hospital = null;
+        data.AwardData = null;
         File.WriteAllText(Save("SaveFile.sav"), ProtobufSerializer.Serialize(data));
 
-        Assert.Contains("HomeFrame(Clone)", Continue(dir));
+        Assert.Contains("HomeFrame(Clone)", Continue(TestGame.DataDir));
         Assert.Equal(TestGame.Player.hospital.MaxHp, TestGame.Player.hospital.hosHp);
+        TestGame.Run("click btnBar", "wait 1");
+        TestGame.CloseHints();
+        Assert.Equal(4, Regex.Matches(TestGame.Show(), "Text \"观看\"").Count);
     }
 
     private static T Read<T>(Google.Protobuf.MessageParser<T> parser, string file) where T : Google.Protobuf.IMessage<T>
