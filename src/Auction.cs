@@ -85,9 +85,9 @@ public class Auction
     {
         for (int i = 0; i < items.Count; i++)
         {
-            if(items[i].State == 0)
+            if(items[i].State == (int)AuctionitemData.Type.Prepare)
             {
-                items[i].State = 5;
+                items[i].State = (int)AuctionitemData.Type.Terminal;
             }
         }
     }
@@ -98,9 +98,9 @@ public class Auction
     {
         for (int i = 0; i < items.Count; i++)
         {
-            if (items[i].State == 0)
+            if (items[i].State == (int)AuctionitemData.Type.Prepare)
             {
-                items[i].State = 2;
+                items[i].State = (int)AuctionitemData.Type.Fail;
             }
         }
     }
@@ -141,7 +141,7 @@ public class Auction
         {
             temp.Range += RandomTool.GetRandom(range[0], range[1] + 1);
         }
-        temp.State = 0;
+        temp.State = (int)AuctionitemData.Type.Prepare;
         temp.BidNum = 0;
         temp.LastTime = 0;
         if (id == null)
