@@ -27,15 +27,15 @@ public class AchievePanel : BaseGmManage {
 			string name = dataone["name"];
 			string desc = dataone["desc"];
 			string id = dataone["id"];
-			AchieveData data2 = null;
+			AchieveData achieve = null;
 			if(achievesManage.AchieveData.ContainsKey(id)){
-				data2 = achievesManage.AchieveData[id];
+				achieve = achievesManage.AchieveData[id];
 			}
-			build.transform.Find("mask").gameObject.SetActive(data2 != null ? !data2.Iscomplete : true);
+			build.transform.Find("mask").gameObject.SetActive(achieve != null ? !achieve.Iscomplete : true);
 			string icon = dataone["icon"];
-			build.transform.Find("complete").gameObject.SetActive(data2 != null ? data2.Iscomplete : false);
-			string infoStr = data2 != null && data2.Iscomplete ?
-				"达成时间:" + MellaZo.ToolExent.ToString(data2.Time,1):string.Empty;
+			build.transform.Find("complete").gameObject.SetActive(achieve != null ? achieve.Iscomplete : false);
+			string infoStr = achieve != null && achieve.Iscomplete ?
+				"达成时间:" + MellaZo.ToolExent.ToString(achieve.Time,1):string.Empty;
 			build.ShowContect(GameCenter.Single.LoadAchieveIcon(icon), name, desc,infoStr);
 		}
 	}
