@@ -178,13 +178,13 @@ public class AchievesManage:BaseGmManage {
     {
         string id = config["id"];
         string value =config["value"];
-        var values= value.Split(new char[] { ';' });
+        var values= value.Split(';');
         Action onJudge = null;
         onJudge = delegate ()
          {
              for (int i = 0; i <values.Length; i++)
              {
-                 var ite = values[i].Split(new char[] { '|' });
+                 var ite = values[i].Split('|');
 
                  if (play.SatManage.GetDataById(ite[0]).Lv < MyConvert.StringToInt(ite[1]))
                  {
