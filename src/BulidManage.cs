@@ -68,9 +68,9 @@ public class BulidManage
 
     public void InitDefault(string com)
     {
-        var a = InitBuild("1000");
-        a.Com = com;
-        buildData.BuyID.Add(a);
+        var build = InitBuild("1000");
+        build.Com = com;
+        buildData.BuyID.Add(build);
     }
 
     public int GetCanStaff(string com)
@@ -197,9 +197,9 @@ public class BulidManage
         houseData = house;
         addressMaxNum = MyConvert.StringToInt(dv["address_maxnum"]["value"]);
         canBuyNum = MyConvert.StringToInt(dv["max_house"]["value"]);
-        string[] toinRange = dv["house_range"]["value"].Split(';');
-        min_range = MyConvert.StringToInt(toinRange[0]);
-        max_range = MyConvert.StringToInt(toinRange[1]);
+        string[] houseRange = dv["house_range"]["value"].Split(';');
+        min_range = MyConvert.StringToInt(houseRange[0]);
+        max_range = MyConvert.StringToInt(houseRange[1]);
         houseFee = MyConvert.StringToInt(dv["house_fee"]["value"]);
     }
 
