@@ -22,8 +22,8 @@ public class CompanyManage
         productLine = new List<Company>();
         for (int i = 0; i < data.Count; i++)
         {
-            Company a = new Company(data[i], play);
-            productLine.Add(a);
+            Company company = new Company(data[i], play);
+            productLine.Add(company);
         }
     }
     public CompanyManage(PlayerInfo player)
@@ -37,8 +37,7 @@ public class CompanyManage
         List<CompanyData> data = new List<CompanyData>();
         for (int i = 0; i < productLine.Count; i++)
         {
-            CompanyData com = new CompanyData();
-            com = productLine[i].Save();
+            CompanyData com = productLine[i].Save();
             data.Add(com);
         }
         return data;
