@@ -57,7 +57,7 @@ public class ChangeProductPanel : PopupUIbase
         {
             ChangeProductItem gm;
             var showname = itemData[play.SatManage.products[industry.com.typeid][i]]["name"];
-            var xx = play.SatManage.products[industry.com.typeid][i];
+            var productId = play.SatManage.products[industry.com.typeid][i];
             if (isSell==false)
             {
                 if (i >= items.Count)
@@ -88,18 +88,18 @@ public class ChangeProductPanel : PopupUIbase
                               MellaZo.MyConvert.StringToFloat(temp[1]);
                 }
 
-                co[makeNeed.Length] = "加工成本:" + MellaZo.MyConvert.StringToFloat(itemData[xx]["makecost"]) * GetObject<PlayerInfo>().GetMakeCostAddition(xx, industry.com.typeid);
+                co[makeNeed.Length] = "加工成本:" + MellaZo.MyConvert.StringToFloat(itemData[productId]["makecost"]) * GetObject<PlayerInfo>().GetMakeCostAddition(productId, industry.com.typeid);
                 co = System.Array.FindAll(co, c => c != null);
 
-                gm.SetText(showname, itemData[xx]["icon"], co, false);
+                gm.SetText(showname, itemData[productId]["icon"], co, false);
 
                 gm.OnSelect = () =>
                 {
                     nowSelect.CancelSelect();
-                    if (xx != industry.productId)
+                    if (productId != industry.productId)
                     {
-                        selectID = xx;
-                        industry.SetProductId(xx);
+                        selectID = productId;
+                        industry.SetProductId(productId);
                     }
 
                     nowSelect = gm;
@@ -128,16 +128,16 @@ public class ChangeProductPanel : PopupUIbase
                     gm = items[i];
                 }
                 
-                gm.SetText(showname, itemData[xx]["icon"], new[]
-                {GetObject<PlayerInfo>().packet.getNum(xx).ToString("F0"), "单价:" + GetObject<PlayerInfo>().GetItemSellPrice(xx, industry.com.typeid).ToString("F0")},isSell);
+                gm.SetText(showname, itemData[productId]["icon"], new[]
+                {GetObject<PlayerInfo>().packet.getNum(productId).ToString("F0"), "单价:" + GetObject<PlayerInfo>().GetItemSellPrice(productId, industry.com.typeid).ToString("F0")},isSell);
 
                 gm.OnSelect = () =>
                 {
                     nowSelect.CancelSelect();
-                    if (xx != industry.productId)
+                    if (productId != industry.productId)
                     {
-                        selectID = xx;
-                        industry.SetProductId(xx);
+                        selectID = productId;
+                        industry.SetProductId(productId);
                     }
 
                     nowSelect = gm;
