@@ -27,9 +27,6 @@ public class BuildPanel : PopupUIbase
         InitBuyBuild(comid,true);
     }
 
-    private static UnityAction lr;
-    private static UnityAction ls;
-
     public override void Init()
     {
         base.Init();
