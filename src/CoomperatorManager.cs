@@ -107,7 +107,6 @@ public class CoomperatorManager
     public void SetLastCom()
     {
         Dictionary<string, Dictionary<string, string>>.Enumerator iter = config.data.GetEnumerator();
-        int index = 0;
         while (iter.MoveNext())
         {
             Dictionary<string, string> item = iter.Current.Value;
@@ -122,7 +121,6 @@ public class CoomperatorManager
                 }
                 needRodamCom[key].Add(item["id"]);
             }
-            index++;
         }
     }
     /// <summary>
