@@ -20,7 +20,7 @@ public class ChangeProductItem : BaseGmManage {
 
 	public void Init () {
 		base.Init ();
-		blackBG = transform.Find (("Image")).gameObject;
+		blackBG = transform.Find ("Image").gameObject;
 		title = transform.Find("title").GetComponent<Text>();
 		prafabText = transform.Find ("raw/item").GetComponent<Text>();
 		prafabText.gameObject.SetActive (false);
