@@ -111,25 +111,25 @@ public class CooperPanel : PopupUIbase
 
         for (int i = 0; i < datalist.Count; i++)
         {
-            string temp =datalist[i];
-            if(temp==string.Empty)
+            string id =datalist[i];
+            if(id==string.Empty)
             {
                 continue;
             }
 
             CooperItem item = itemlist.Instantiate();
             
-            string name = config[temp]["name"];
-            string value = config[temp]["value"];
-            string desc = config[temp]["desc"];
-            string desc2 = string.Empty;
+            string name = config[id]["name"];
+            string value = config[id]["value"];
+            string desc = config[id]["desc"];
+            string needCharm = string.Empty;
             string cost = string.Empty;
 
-            string itemid = config[temp]["itemid"];
+            string itemid = config[id]["itemid"];
             string itemName = itemConfig[itemid]["name"];
 
             // 图标
-            string iconName = config[temp]["icon"];
+            string iconName = config[id]["icon"];
             Sprite sp = GameCenter.Single.LoadCooperIocn(iconName);
 
 
@@ -137,7 +137,7 @@ public class CooperPanel : PopupUIbase
                 name,
                 string.Format(desc, itemName, value),
                 cost,
-                desc2,
+                needCharm,
                 true,
                 true,
                 null);
