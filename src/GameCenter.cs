@@ -327,9 +327,8 @@ public class GameCenter : BaseGmManage {
         XmlData DefaultValueData = new XmlData("DefaultValue");
         player.GetMoney(MyConvert.StringToInt(DefaultValueData["start_money"]["value"]));
 
-        XmlData component = new XmlData("Company");
         Company com = new Company(player, "1");
-        player.myPLine.AddIndustry((Company)com);
+        player.myPLine.AddIndustry(com);
         player.fixedMoney = 0;
 
         PlayerPrefs.DeleteAll();
