@@ -146,7 +146,7 @@ public class HomeFrame : BaseGmManage
     /// <param name="progress">进度值</param>
     public void SetImageFillAmount(float progress)
     {
-        imgLine.fillAmount = (float)progress;
+        imgLine.fillAmount = progress;
     }
 
 
@@ -229,7 +229,7 @@ public class HomeFrame : BaseGmManage
     {
         labday.text = "" + date.Day;
         labmonth.text = "" + date.Month;
-        labyear.text = "考拉" + (date.Year - 1900);
+        labyear.text = "考拉" + (date.Year - Unit.offsetYear);
 
         lastDate = date;
     }
@@ -246,7 +246,7 @@ public class HomeFrame : BaseGmManage
         {
             labyear.DOColor(transpareColor, .5f).OnComplete(() =>
             {
-                labyear.text = "考拉" + (date.Year - 1900);
+                labyear.text = "考拉" + (date.Year - Unit.offsetYear);
                 labyear.DOColor(textColor, .5f);
             });
         }
@@ -257,11 +257,11 @@ public class HomeFrame : BaseGmManage
         GameObject go = GameObject.Instantiate(tran.gameObject);
         go.transform.SetParent(tran.parent);
         go.transform.localScale = Vector3.one;
-        float temp = 70;
+        float offsetY = 70;
         go.transform.position = new Vector3(tran.position.x, tran.position.y, tran.position.z);
-        tran.anchoredPosition -= new Vector2(0,temp);
+        tran.anchoredPosition -= new Vector2(0,offsetY);
 
-        go.GetComponent<RectTransform>().DOAnchorPosY(origanY + temp, 1);
+        go.GetComponent<RectTransform>().DOAnchorPosY(origanY + offsetY, 1);
         tran.DOAnchorPosY(origanY,1);
 
         Text temptext = go.GetComponent<Text>();
@@ -277,12 +277,10 @@ public class HomeFrame : BaseGmManage
     string GetYearNumToString(int num)
     {
         string str = string.Empty;
-        int index = 0;
         for (; num > 0;)
         {
             str = Unit.NumUnit[num % 10].ToString() + str;
             num /= 10;
-            index++;
         }
         return str;
     }
