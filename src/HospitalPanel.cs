@@ -114,18 +114,18 @@ public class HospitalPanel : BaseGmManage
         {
             if(play.GameTime().Day >= 5 || hos.lastTotalMoney <= 0)
             {
-                labMoney.text = hos.totalMoney.ToUnitString() + "(考拉" + (play.GameTime().Year - 1900) + "年" + play.GameTime().Month + "月账单)";
+                labMoney.text = hos.totalMoney.ToUnitString() + "(考拉" + (play.GameTime().Year - Unit.offsetYear) + "年" + play.GameTime().Month + "月账单)";
             }
             else
             {
                 System.DateTime date = play.GameTime().AddMonths(-1);
-                labMoney.text = hos.lastTotalMoney.ToUnitString() + "(考拉" + (date.Year - 1900) + "年" + date.Month + "月账单)";
+                labMoney.text = hos.lastTotalMoney.ToUnitString() + "(考拉" + (date.Year - Unit.offsetYear) + "年" + date.Month + "月账单)";
             }
         }
         else
         {
             System.DateTime date = play.GameTime().AddMonths(-1);
-            labMoney.text = hos.lastTotalMoney.ToUnitString() + "(考拉" + (date.Year - 1900) + "年" + date.Month + "月账单)";
+            labMoney.text = hos.lastTotalMoney.ToUnitString() + "(考拉" + (date.Year - Unit.offsetYear) + "年" + date.Month + "月账单)";
             if (!hos.isPay)
             {
                 labMoney.text = hos.lastTotalMoney.ToUnitString();
@@ -165,19 +165,19 @@ public class HospitalPanel : BaseGmManage
 
     private void InitItemTranfrom(Transform item, SaveDataPacket.HospitalSkill skill)
     {
-        HospitalManage temp = play.hospital;
+        HospitalManage hos = play.hospital;
 
-        SaveDataPacket.UpdateSATDate date = temp.GetUpdateSATDate(skill.Id);
+        SaveDataPacket.UpdateSATDate date = hos.GetUpdateSATDate(skill.Id);
 
         if (skill.Id == "104")
         {
-            item.Find("info").GetComponent<Text>().text = temp.hosTechConfig[skill.Id]["desc"] + "(成功率:" + play.hospital.makeMedratio + "%)";
+            item.Find("info").GetComponent<Text>().text = hos.hosTechConfig[skill.Id]["desc"] + "(成功率:" + play.hospital.makeMedratio + "%)";
         }
         else
         {
-            item.Find("info").GetComponent<Text>().text = string.Format(temp.hosTechConfig[skill.Id]["desc"], temp.hosTechConfig[skill.Id]["value"]) + "\n花费:" + skill.Money.ToUnitString("F0") + "\n魅力值需求:" + (skill.Lv + 1) / 5 * temp.hospital_mili;
+            item.Find("info").GetComponent<Text>().text = string.Format(hos.hosTechConfig[skill.Id]["desc"], hos.hosTechConfig[skill.Id]["value"]) + "\n花费:" + skill.Money.ToUnitString("F0") + "\n魅力值需求:" + (skill.Lv + 1) / 5 * hos.hospital_mili;
         }
-        item.Find("name").GetComponent<Text>().text = temp.hosTechConfig[skill.Id]["name"] + "   等级:" + (skill.Lv + 1);
+        item.Find("name").GetComponent<Text>().text = hos.hosTechConfig[skill.Id]["name"] + "   等级:" + (skill.Lv + 1);
         ButtonExtend bt = item.Find("Button").GetComponent<ButtonExtend>();
         if (date == null)
         {
@@ -196,18 +196,18 @@ public class HospitalPanel : BaseGmManage
             item.Find("Maxlv").gameObject.SetActive(false);
             bt.onClick_RemoveAllListener();
             bt.onClick_AddListener(() => {
-                if (temp.AddUpdata(skill.Id, play.GameTime(), temp.hosTechConfig[skill.Id]["time"].StringToInt()))
+                if (hos.AddUpdata(skill.Id, play.GameTime(), hos.hosTechConfig[skill.Id]["time"].StringToInt()))
                     RefreshView();
             });
         }
         else
         {
             int day = (play.GameTime() - date.StratTime.ToDateTime()).Days;
-            float day1 = date.Time - day;
+            float daysLeft = date.Time - day;
 
             bt.gameObject.SetActive(false);
             item.Find("Maxlv").gameObject.SetActive(true);
-            item.Find("Maxlv").GetComponent<Text>().text = "剩余" + day1 + "天";
+            item.Find("Maxlv").GetComponent<Text>().text = "剩余" + daysLeft + "天";
             bt.transform.GetChild(0).GetComponent<Text>().text = "升级中";
             bt.interactable = false;
         }
