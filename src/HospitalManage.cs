@@ -261,7 +261,7 @@ public class HospitalManage
     }
     public void GetAdAwardHp()
     {
-        hosHp += 20;
+        hosHp += Unit.AwardHp;
         if (hosHp > MaxHp)
         {
             hosHp = MaxHp;
@@ -337,10 +337,10 @@ public class HospitalManage
         }
         else if (hosHp <= 0)
         {
-            if (play.collect.getNum("200") > 0)
+            if (play.collect.getNum(Unit.lifeUp) > 0)
             {
                 play.message.addMessage(play.message.messageConfig["11"]["desc"], MessageType.Hospital, "11");
-                play.collect.UseItem("200", 1);
+                play.collect.UseItem(Unit.lifeUp, 1);
                 hosHp += hospital_revive;
             }
             else
@@ -386,15 +386,13 @@ public class HospitalManage
     }
     public int  GetlastDay()
     {
-        int a=(play.GameTime() - ToolExent.ToDateTime(data.StateTime)).Days;
-
-        return a;
+        return (play.GameTime() - ToolExent.ToDateTime(data.StateTime)).Days;
     }
     public void UseLifeUp()
     {
         if (hosHp < MaxHp)
         {
-            if (play.collect.UseItem("200", 1))
+            if (play.collect.UseItem(Unit.lifeUp, 1))
             {
                 hosHp+=hospital_revive;
                 if (hosHp > MaxHp)
@@ -676,7 +674,7 @@ public class HospitalManage
                 {
                     play.message.addMessage(play.message.messageConfig["12"]["desc"], MessageType.Hospital);
             
-                    play.collect.AddItem("200", 1);
+                    play.collect.AddItem(Unit.lifeUp, 1);
                 }
                 else
                 {
@@ -794,19 +792,19 @@ public class HospitalManage
     public void CaculMakeRatio()
     {
         //(成①/（完100+成）)*完
-        float a = 0;
-        int d = 0;
+        float ratio = 0;
+        int basePrice = 0;
         for (int i = 0; i < hosTechConfig.dataList.Count; i++)
         {
-            int b = MyConvert.StringToInt(hosTechConfig.dataList[i]["medpct"]);
-            var c =GetDataById(hosTechConfig.dataList[i]["id"]);
-            a += (float)c.Lv / (c.Lv + 100f) * b;
+            int medPct = MyConvert.StringToInt(hosTechConfig.dataList[i]["medpct"]);
+            var skill =GetDataById(hosTechConfig.dataList[i]["id"]);
+            ratio += (float)skill.Lv / (skill.Lv + 100f) * medPct;
             if(hosTechConfig.dataList[i]["id"]=="104")
             {
-                d = MyConvert.StringToInt(hosTechConfig.dataList[i]["price"]);
+                basePrice = MyConvert.StringToInt(hosTechConfig.dataList[i]["price"]);
             }
         }
-        makeMedratio = Mathf.FloorToInt(a);
-        skillItem["104"].Money = d * (makeMedratio>1? makeMedratio :1);
+        makeMedratio = Mathf.FloorToInt(ratio);
+        skillItem["104"].Money = basePrice * (makeMedratio>1? makeMedratio :1);
     }
 }
