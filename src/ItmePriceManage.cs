@@ -36,11 +36,11 @@ public class ItmePriceManage
 
 	public void Account()
 	{
-		string[] array = new string[this.itemPrices.Count];
-		this.itemPrices.Keys.CopyTo(array, 0);
+		string[] ids = new string[this.itemPrices.Count];
+		this.itemPrices.Keys.CopyTo(ids, 0);
 		for (int i = 0; i < this.itemPrices.Count; i++)
 		{
-			this.itemPrices[array[i]] = this.RefreshPrice(this.itemPrices[array[i]]);
+			this.itemPrices[ids[i]] = this.RefreshPrice(this.itemPrices[ids[i]]);
 		}
 	}
 
@@ -104,12 +104,9 @@ public class ItmePriceManage
 		}
 		else
 		{
-			string[] array = this.data[item.Id]["buyprice"].Split(new char[]
-			{
-				';'
-			});
+			string[] buyRange = this.data[item.Id]["buyprice"].Split(';');
 			item.LastbuyPrice = item.BuyPrice;
-			item.BuyPrice = (float)RandomTool.GetRandom(MyConvert.StringToInt(array[0]), MyConvert.StringToInt(array[1]));
+			item.BuyPrice = RandomTool.GetRandom(MyConvert.StringToInt(buyRange[0]), MyConvert.StringToInt(buyRange[1]));
 		}
 		if (this.data[item.Id]["sellprice"] == "-1")
 		{
@@ -117,12 +114,9 @@ public class ItmePriceManage
 		}
 		else
 		{
-			string[] array2 = this.data[item.Id]["sellprice"].Split(new char[]
-			{
-				';'
-			});
+			string[] sellRange = this.data[item.Id]["sellprice"].Split(';');
 			item.LastsellPrice = item.SellPrice;
-			item.SellPrice = (float)RandomTool.GetRandom(MyConvert.StringToInt(array2[0]), MyConvert.StringToInt(array2[1]));
+			item.SellPrice = RandomTool.GetRandom(MyConvert.StringToInt(sellRange[0]), MyConvert.StringToInt(sellRange[1]));
 		}
 		return item;
 	}
