@@ -121,57 +121,54 @@ public class ManagerManage
 
 	public SaveDataPacket.ManagerData RandManager()
 	{
-		bool flag = false;
-		int num;
+		bool isTaken = false;
+		int index;
 		for (;;)
 		{
-			num = RandomTool.GetRandom(0, this.ManagerConfig.data.Count);
+			index = RandomTool.GetRandom(0, this.ManagerConfig.data.Count);
 			for (int i = 0; i < this.managers.Count; i++)
 			{
-				if (this.managers[i].Id.Equals(this.ManagerConfig.dataList[num]["id"]))
+				if (this.managers[i].Id.Equals(this.ManagerConfig.dataList[index]["id"]))
 				{
-					flag = true;
+					isTaken = true;
 					break;
 				}
 			}
 			for (int j = 0; j < this.talent.Count; j++)
 			{
-				if (this.talent[j].Id.Equals(this.ManagerConfig.dataList[num]["id"]))
+				if (this.talent[j].Id.Equals(this.ManagerConfig.dataList[index]["id"]))
 				{
-					flag = true;
+					isTaken = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!isTaken)
 			{
 				break;
 			}
-			flag = false;
+			isTaken = false;
 		}
-		Dictionary<string, string> dictionary = this.ManagerConfig.dataList[num];
+		Dictionary<string, string> config = this.ManagerConfig.dataList[index];
 		SaveDataPacket.ManagerData managerData = new SaveDataPacket.ManagerData();
-		managerData.Id = dictionary["id"];
+		managerData.Id = config["id"];
 		this.SetManagerSkillInfo(managerData);
-		string[] array = dictionary["value"].Split(new char[]
-		{
-			';'
-		});
-		managerData.Value = (float)RandomTool.GetRandom(MyConvert.StringToInt(array[0]), MyConvert.StringToInt(array[1]) + 1);
+		string[] valueRange = config["value"].Split(';');
+		managerData.Value = RandomTool.GetRandom(MyConvert.StringToInt(valueRange[0]), MyConvert.StringToInt(valueRange[1]) + 1);
 		managerData.LastTime = ToolExent.toSaveTime(this.play.GameTime());
 		return managerData;
 	}
 
-	public void SetManagerSkillInfo(SaveDataPacket.ManagerData temp)
+	public void SetManagerSkillInfo(SaveDataPacket.ManagerData manager)
 	{
-		temp.Company = this.SkillConfig[this.ManagerConfig[temp.Id]["passive"]]["company"];
-		temp.Type = this.SkillConfig[this.ManagerConfig[temp.Id]["passive"]]["type"];
-		temp.Likeid = MyConvert.StringToInt(this.ManagerConfig[temp.Id]["wages"]);
+		manager.Company = this.SkillConfig[this.ManagerConfig[manager.Id]["passive"]]["company"];
+		manager.Type = this.SkillConfig[this.ManagerConfig[manager.Id]["passive"]]["type"];
+		manager.Likeid = MyConvert.StringToInt(this.ManagerConfig[manager.Id]["wages"]);
 	}
 
 	public void Accounts()
 	{
-		int num = (this.data.TalentTime != null) ? (this.play.GameTime() - ToolExent.ToDateTime(this.data.TalentTime)).Days : 7;
-		if (num >= 7)
+		int days = (this.data.TalentTime != null) ? (this.play.GameTime() - ToolExent.ToDateTime(this.data.TalentTime)).Days : 7;
+		if (days >= 7)
 		{
 			this.InitTalentMarket();
 			this.play.message.addMessage("人才市场更新简历", SaveDataPacket.MessageType.Manager, "21", null, new string[0]);
@@ -208,8 +205,8 @@ public class ManagerManage
 			});
 			return false;
 		}
-		int num = MyConvert.StringToInt(this.ManagerConfig[manager.Id]["needcharm"]);
-		if (num > this.play.GetCharm())
+		int needCharm = MyConvert.StringToInt(this.ManagerConfig[manager.Id]["needcharm"]);
+		if (needCharm > this.play.GetCharm())
 		{
 			ObjectManage.GM.GetObject<HintPanel>().ShowHint(string.Empty, "魅力值未达到要求", new string[]
 			{
