@@ -240,7 +240,7 @@ public class IndustryInfo : BaseGmManage
         /*发布广告*/
         btnAdvert.onClick_AddListener(() =>
         {
-            managestaff.ShowMakeStaff((Industry)market);
+            managestaff.ShowMakeStaff(market);
         });
         /*更改销售价格*/
         btnChangeSell.onClick_AddListener(() =>
