@@ -74,7 +74,7 @@ public class IndustryStaffsItem : BaseGmManage
     public override void RefreshView()
     {
         base.RefreshView();
-        ProductLine product = this.industry as ProductLine;
+        ProductLine product = this.industry;
         this.labStaffs.text = product.GetData().Staffs.Num + "人" + "\n" + product.GetStaffsMakeNum().ToString("F0")+"/天";
 
         string color;
