@@ -15,10 +15,6 @@ using UnityEngine.UI;
 public class Guide : BaseGmManage, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
 {
     private Vector3[] corners = new Vector3[4];
-    /// <summary>
-    /// `currentX` and `currentY` hold the opening's current half-width and half-height sent to the
-    /// shader.
-    /// </summary>
     private Vector4 center;
     private Material material;
     private float diameter;
@@ -28,6 +24,10 @@ public class Guide : BaseGmManage, IPointerClickHandler, IPointerDownHandler, IP
 
     private RectTransform currentTrage;
     public RectTransform rect;
+    /// <summary>
+    /// `currentX` and `currentY` hold the opening's current half-width and half-height sent to the
+    /// shader.
+    /// </summary>
     private float currentX;
     private float currentY;
     private PlayerInfo play;
