@@ -34,16 +34,14 @@ public class PlayerPacket
 	public float GetALLCharm()
 	{
 		Dictionary<string, SaveDataPacket.Warehouse>.Enumerator enumerator = this.packet.GetEnumerator();
-		float num = 0f;
-		int num2 = 0;
+		float allCharm = 0f;
 		while (enumerator.MoveNext())
 		{
 			SaveDataPacket.Warehouse value = enumerator.Current.Value;
-			int num3 = MyConvert.StringToInt(this.config[value.Itemid]["addcharm"]);
-			num += value.Num * (float)num3;
-			num2++;
+			int addCharm = MyConvert.StringToInt(this.config[value.Itemid]["addcharm"]);
+			allCharm += value.Num * addCharm;
 		}
-		return num;
+		return allCharm;
 	}
 
 	public float getNum(string id)
