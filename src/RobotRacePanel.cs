@@ -79,8 +79,8 @@ public class RobotRacePanel : BaseGmManage
         {
             RobotoData temp= play.robotManage.RaceData().NpcRobot[a];
             int room=MyConvert.StringToInt(temp.Id)-1;
-            houses[room].InitShow(temp,play,(int)play.robotManage.nowSkip,(int)temp.Rank);
-            if(temp.Id=="9")
+            houses[room].InitShow(temp,play,play.robotManage.nowSkip,temp.Rank);
+            if(temp.Id==RobotManager.myId)
             {
                 if(play.robotManage.nowSkip==0)
                 {
@@ -91,7 +91,7 @@ public class RobotRacePanel : BaseGmManage
                     }
                     else
                     {
-                        houses[room].InitShow(temp,play,(int)play.robotManage.nowSkip,(int)temp.Rank);
+                        houses[room].InitShow(temp,play,play.robotManage.nowSkip,temp.Rank);
                         btnJoin.gameObject.SetActive(false);
                         houses[room].gameObject.SetActive(true);
                     }
@@ -101,8 +101,8 @@ public class RobotRacePanel : BaseGmManage
                 {
                     if(play.robotManage.RaceData().IsJoin)
                     {
-                        houses[room].InitShow(temp,play,(int)play.robotManage.nowSkip,(int)temp.Rank);
-                        if(temp.Rank<3) labLastResult.text+=string.Format("\n当前效果:{0}公司所有产品销量增加{1}%",play.myPLine.GetComById(play.robotManage.RaceData().Comid).name,play.robotManage.addtionValue[(int)temp.Rank]);
+                        houses[room].InitShow(temp,play,play.robotManage.nowSkip,temp.Rank);
+                        if(temp.Rank<3) labLastResult.text+=string.Format("\n当前效果:{0}公司所有产品销量增加{1}%",play.myPLine.GetComById(play.robotManage.RaceData().Comid).name,play.robotManage.addtionValue[temp.Rank]);
                         btnJoin.gameObject.SetActive(false);
                         houses[room].gameObject.SetActive(true);
                     }
