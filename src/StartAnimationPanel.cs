@@ -129,11 +129,11 @@ public class StartAnimationPanel : PopupUIbase {
 			sum /= n;
 		}
 
-		if (sum < 20)
+		if (sum < Unit.GameOver2)
 		{
 			InitPaper(gameOver3);
 		}
-		else if (sum < 50)
+		else if (sum < Unit.GameOver1)
 		{
 			InitPaper(gameOver2);
 		}
