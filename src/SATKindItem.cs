@@ -27,7 +27,6 @@ public class SATKindItem : BaseGmManage
     }
     public bool InitShow(string id, bool isShowCompelet = true)
     {
-        XmlData comdata = new XmlData("Company");
         ScienceATechnoloyData[] allSat = GetObject<PlayerInfo>().SatManage.GetAllSATData();
         HideAllItem();
         nowIndex = 0;
