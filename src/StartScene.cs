@@ -72,7 +72,7 @@ public class StartScene : BaseGmManage
             }
         });
         MellaZo.LoadResource.LoadResourceByPath<HintPanel>("Prefab/UI/Popup", transform.parent.gameObject);
-        AchievesManage hm = new AchievesManage();
+        new AchievesManage();
     }
     public void StartAintomar()
     {
