@@ -28,7 +28,6 @@ namespace test
                 tic.Invoke((o) => { Debug.Log("5"); }, 5000);
                 tic.Invoke((o) => { Debug.Log("2"); }, 2000);
 
-                int s = 0;
                 
                 TimeAction t = new TimeAction();
                 // The lambda captures the variable t, not its value, so when it runs it reads the
