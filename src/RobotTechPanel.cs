@@ -43,13 +43,13 @@ Text labTitle;
         }
     }
 
-    public void InitItem(Transform item,HospitalSkill skillId,UpdateSATDate update)
+    public void InitItem(Transform item,HospitalSkill skill,UpdateSATDate update)
     {
-        int time = MyConvert.StringToInt(config[skillId.Id]["days"]);
-        (item.Find("icon") as RectTransform).GetComponent<Image>().sprite=GameCenter.Single.LoadTechIcon(config[skillId.Id]["icon"]);
+        int time = MyConvert.StringToInt(config[skill.Id]["days"]);
+        (item.Find("icon") as RectTransform).GetComponent<Image>().sprite=GameCenter.Single.LoadTechIcon(config[skill.Id]["icon"]);
         var btnSeal = (item.Find("Button") as RectTransform).GetComponent<ButtonExtend>();
         btnSeal.onClick_RemoveAllListener();
-        if (update != null && update.Id == skillId.Id)
+        if (update != null && update.Id == skill.Id)
         {
             int passTime = (play.GameTime() - update.StratTime.ToDateTime()).Days;
             float lastTime = update.Time - passTime;
@@ -64,22 +64,22 @@ Text labTitle;
         }
         btnSeal.onClick_AddListener(() =>
         {
-            play.robotManage.AddUpdata(skillId.Id,time);
+            play.robotManage.AddUpdata(skill.Id,time);
             ShowView();
         });
 
         
-        (item.Find("name") as RectTransform).GetComponent<Text>().text = config[skillId.Id]["name"]+"    等级:"+skillId.Lv;
-        if(skillId.Lv>=50)
+        (item.Find("name") as RectTransform).GetComponent<Text>().text = config[skill.Id]["name"]+"    等级:"+skill.Lv;
+        if(skill.Lv>=50)
         {
             (item.Find("lastTime") as RectTransform).GetComponent<Text>().text = "已满级";
             (item.Find("lastTime") as RectTransform).gameObject.SetActive(true);
             btnSeal.gameObject.SetActive(false);
-            (item.Find("info") as RectTransform).GetComponent<Text>().text = config[skillId.Id]["desc"];
+            (item.Find("info") as RectTransform).GetComponent<Text>().text = config[skill.Id]["desc"];
         }
         else
         {
-            (item.Find("info") as RectTransform).GetComponent<Text>().text = config[skillId.Id]["desc"]+"\n研究费用:" + skillId.Money.ToUnitString() +"\n研究耗时:"+ time+"天" ;
+            (item.Find("info") as RectTransform).GetComponent<Text>().text = config[skill.Id]["desc"]+"\n研究费用:" + skill.Money.ToUnitString() +"\n研究耗时:"+ time+"天" ;
         }
     }
     public override void HideView()
