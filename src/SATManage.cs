@@ -92,10 +92,10 @@ public class SATManage
         {
             if (SATDByID.ContainsKey(item.Key)) continue;
         
-            ScienceATechnoloyData data1 = new ScienceATechnoloyData();
-            data1.Lv = 0;
-            data1.Id = item.Key;
-            SATDByID.Add(data1.Id, data1);
+            ScienceATechnoloyData satData = new ScienceATechnoloyData();
+            satData.Lv = 0;
+            satData.Id = item.Key;
+            SATDByID.Add(satData.Id, satData);
         }
 
       
