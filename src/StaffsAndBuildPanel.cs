@@ -99,14 +99,14 @@ public class StaffsAndBuildPanel : PopupUIbase
         builditem.HideAll();
         for (int i = 0; i < buildDataList.Count; i++)
         {
-            var temp = buildDataList[i];
+            var buildData = buildDataList[i];
             var item = builditem.Instantiate();
-            string icon = player.buildManage.houseData[temp.Id]["icon"];
-            int room = player.buildManage.houseData[temp.Id]["room"].StringToInt();
-            int price = player.buildManage.houseData[temp.Id]["price"].StringToInt();
+            string icon = player.buildManage.houseData[buildData.Id]["icon"];
+            int room = player.buildManage.houseData[buildData.Id]["room"].StringToInt();
+            int price = player.buildManage.houseData[buildData.Id]["price"].StringToInt();
             //出售的价格计算需要乘以出售的比例值
             price = (int)(price * 0.01f * player.buildManage.GetBuildData().TodayFee);
-            string address = player.buildManage.GetAddressString(temp);
+            string address = player.buildManage.GetAddressString(buildData);
             item.InitShowSell(GameCenter.Single.LoadBuildIcon(icon), room, address, price,() =>
             {
                 ObjectManage.GM.GetObject<HintPanel>().ShowHint(
@@ -120,7 +120,7 @@ public class StaffsAndBuildPanel : PopupUIbase
                     ()=>
                     {
                         ObjectManage.GM.GetObject<HintPanel>().HideView();
-                        player.buildManage.SellBuildData(temp);
+                        player.buildManage.SellBuildData(buildData);
                         ShowView(this.com);
                         GetObject<IndustryInfo>().RefreshView();
                     }
