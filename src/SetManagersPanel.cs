@@ -13,7 +13,7 @@ public class SetManagersPanel : PopupUIbase
 
     PlayerInfo play;
 
-    GameObject text;
+    GameObject emptyHint;
 
     #endregion
 
@@ -27,7 +27,7 @@ public class SetManagersPanel : PopupUIbase
         base.Init();
         //提示组件
         itemlist = new ItemManage<SetManagersItem>(transform.Find("Scroll View/Viewport").Find("Content/SetManagersItem").GetComponent<SetManagersItem>());
-        text = transform.Find("Text").gameObject;
+        emptyHint = transform.Find("Text").gameObject;
         this.OnClickMaskCallback(() =>
         {
             HideView();
@@ -74,12 +74,12 @@ public class SetManagersPanel : PopupUIbase
         }
         if (play.managers.managers.Count == 0)
         {
-            text.SetActive(true);
+            emptyHint.SetActive(true);
         }
         else
         {
             SetManagersItem item = itemlist.Instantiate();
-            text.SetActive(false);
+            emptyHint.SetActive(false);
             item.InitView(null, "空缺该职位", string.Empty, delegate ()
             {
                 if (com.manager.Id != string.Empty && com.manager.Id != null)
