@@ -45,8 +45,7 @@ public class StockListClass
                 XmlData data = new XmlData("Stocktech");
                 for (int i = 0; i < data.dataList.Count; i++)
                 {
-                    StockTechInfo me = new StockTechInfo(data.dataList[i]);
-                    StockTech.Add(me);
+                    StockTech.Add(new StockTechInfo(data.dataList[i]));
                 }
             }
             return stockTech;
@@ -58,15 +57,15 @@ public class StockListClass
     /// </summary>
     public float GetIndexNum()
     {
-        float num = 0;
-        double max = 0;
+        float freeValue = 0;
+        double freeNum = 0;
         for (int i = 0; i < stocklist.Count; i++)
         {
-            num += ((stocklist[i].maxNum - stocklist[i].haveNum) *stocklist[i].sellPrice);
-            max += (stocklist[i].maxNum - stocklist[i].haveNum);
+            freeValue += ((stocklist[i].maxNum - stocklist[i].haveNum) *stocklist[i].sellPrice);
+            freeNum += (stocklist[i].maxNum - stocklist[i].haveNum);
         }
 
-        return (float)(num/max * 40);
+        return (float)(freeValue/freeNum * 40);
     }
     public void InitByConfig()
     {
